@@ -14,7 +14,7 @@ public class TutorialController : MonoBehaviour {
         else
         {
             // At night the night effect is switched off so the tutorial is shown without it.
-            if (GameObject.FindWithTag("DayNightManager").GetComponent<DayNightController>().currentPhase == DayPhases.NIGHT)
+            if (GameObject.FindWithTag("DayNightManager").GetComponent<DayNightController>().currentPhase == DayNightController.DayPhase.Night)
             {
                 GameObject.FindWithTag("DayNightManager").GetComponent<DayNightController>().DisableNightEffect();
             }

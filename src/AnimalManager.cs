@@ -1,0 +1,7 @@
+/// <summary>
+/// The special animals that can be unlocked.
+/// </summary>
+public static class AnimalManager
+{
+	public enum animals { STAG, LION, RHINO }
+}

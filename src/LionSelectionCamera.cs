@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the selection camera.
+/// </summary>
+public class LionSelectionCamera : MonoBehaviour
+{
+}
