@@ -150,7 +150,7 @@ public class RadarNew : MonoBehaviour
 		if (centerObject.name.Contains("Sabertooth")) {
 			drawBlip (centerObject.gameObject, blipPlayer3);
 		}
-		if (centerObject.name.Contains("Mammoth")) {
+		if (centerObject.name.Contains("Elephant")) {
 			drawBlip (centerObject.gameObject, blipPlayer4);
 		}
 		drawBlip (centerObject.gameObject, blipFOV);
