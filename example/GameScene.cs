@@ -398,6 +398,7 @@ public static class GameScene
 
 		GameObject selection = Prefab ("uGUIMenus/PlayerSelection", Panel ("PlayerSelection", null, "PlayerSelectionMenu"));
 		selection.AddComponent<PlayerSelectionListener> ().statsPanels = Players.Select (p => Label ("Stats" + p, selection, p).gameObject).ToArray ();
+		selection.AddComponent<PlayMenuAnimalSounds> ();
 		PlayerSelectionScriptNew selector = Obj ("Selector", selection).AddComponent<PlayerSelectionScriptNew> ();
 		selector.panel1 = Panel ("btn_NextPlayer", selection);
 		selector.panel2 = Panel ("btn_PreviousPlayer", selection);

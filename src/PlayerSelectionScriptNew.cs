@@ -23,6 +23,7 @@ public class PlayerSelectionScriptNew : MonoBehaviour {
         ht = new Hashtable();
         // Every start of this screen selects the first character again.
         UserPrefs.playerID = 0;
+        UserPrefs.Save();
         currentSelectedPLayercount = 0;
         GetComponentInParent<PlayerSelectionListener>().SetStats(UserPrefs.playerID);
         // At index 0, panel2 is hidden and not clickable. panel1 gets the same treatment at index
@@ -47,6 +48,7 @@ public class PlayerSelectionScriptNew : MonoBehaviour {
             panel2.GetComponent<UnityEngine.UI.Button>().interactable = true;
             currentSelectedPLayercount ++;
             UserPrefs.playerID = currentSelectedPLayercount;
+            UserPrefs.Save();
 
             if (UserPrefs.playerID == 3)
             {
@@ -76,6 +78,7 @@ public class PlayerSelectionScriptNew : MonoBehaviour {
             panel1.GetComponent<UnityEngine.UI.Button>().interactable = true;
             currentSelectedPLayercount--;
             UserPrefs.playerID = currentSelectedPLayercount;
+            UserPrefs.Save();
 
             if (UserPrefs.playerID == 0)
             {

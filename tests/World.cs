@@ -14,6 +14,9 @@ public static class World
 {
 	public static void Start (Action beforeLoad = null)
 	{
+		// The last scene goes first, so that no singleton cached in a generic static outlives it.
+		Host.RegisterScene ("", () => { });
+		UnityEngine.SceneManagement.SceneManager.LoadScene ("");
 		foreach (Type t in typeof (GameManager).Assembly.GetTypes ().Concat (typeof (GameScene).Assembly.GetTypes ()).Where (t => !t.ContainsGenericParameters)) {
 			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where (f => !f.IsLiteral && !f.IsInitOnly))
 				f.SetValue (null, null);
