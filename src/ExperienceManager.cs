@@ -118,7 +118,7 @@ public class ExperienceManager : MonoBehaviour
             totalExpEarned += expPoints * (UserPrefs.questIterations + 1);
             while (true)
             {
-                if ((currentExpPoints - expNeeded) >= 0)
+                if (currentExpLevel < totalExpLevels && (currentExpPoints - expNeeded) >= 0)
                 {
                     // animal unlocks
 
