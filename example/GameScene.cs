@@ -125,6 +125,7 @@ public static class GameScene
 		waterTrigger.isTrigger = true;
 		waterTrigger.center = new Vector3 (0, 0.5f, 0);
 		waterTrigger.size = new Vector3 (20, 2, 20);
+		Collider<BoxCollider> (Obj ("ShallowWater", water, "Water"), true, 20);
 		Obj ("Fish", null, null, 0, -0.3f, -60).AddComponent<FishAI> ();
 
 		Prey<Type2NPCAnimalController> ("Deer", "Type2Animal", 50, 0, 0, 15);

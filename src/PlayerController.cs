@@ -743,7 +743,7 @@ public class PlayerController : MonoBehaviour
 
 	public void setDrinkStatus(bool drinkStatus)
 	{
-		isDrink = drinkStatus;
+		isDig = drinkStatus;
 	}
 
 	public float getHitTime()

@@ -14,7 +14,9 @@ public static class World
 {
 	public static void Start (Action beforeLoad = null)
 	{
-		foreach (Type t in typeof (GameManager).Assembly.GetTypes ().Concat (typeof (GameScene).Assembly.GetTypes ()).Where (t => !t.ContainsGenericParameters)) {
+		Type[] types = typeof (GameManager).Assembly.GetTypes ().Concat (typeof (GameScene).Assembly.GetTypes ()).ToArray ();
+		// The singletons' cached instances live in the closed generic base types (SingeltonBase<GameManager>, ...).
+		foreach (Type t in types.Concat (types.Select (t => t.BaseType).Where (b => b != null && b.IsGenericType && types.Contains (b.GetGenericTypeDefinition ()))).Distinct ().Where (t => !t.ContainsGenericParameters)) {
 			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where (f => !f.IsLiteral && !f.IsInitOnly))
 				f.SetValue (null, null);
 			if (t.TypeInitializer != null)
