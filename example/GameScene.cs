@@ -84,7 +84,9 @@ public static class GameScene
 		// Singletons and services.
 		Obj ("GameManager").AddComponent<GameManager> ();
 		GameObject soundObject = Obj ("SoundManager");
-		soundObject.AddComponent<AudioSource> ().clip = Art<AudioClip> ("music");
+		AudioSource music = soundObject.AddComponent<AudioSource> ();
+		music.clip = Art<AudioClip> ("music");
+		music.volume = 0.5f;
 		SoundManager sound = soundObject.AddComponent<SoundManager> ();
 		sound.sounds = Enum.GetNames (typeof (GameManager.SoundState)).Select (n => Art<AudioClip> (n)).ToArray ();
 		sound.preySounds = Enumerable.Range (0, 26).Select (i => Art<AudioClip> ("preySound" + i)).ToArray ();
@@ -297,7 +299,8 @@ public static class GameScene
 	{
 		GameObject questPanel = Panel ("QuestPanel", hud, "QuestPanel");
 		GameObject description = Obj ("QuestDescription", hud, "QuestDescription");
-		description.AddComponent<Animator> ();
+		// Its default clip keeps the description hidden until ShowDescriptionPanel.
+		description.AddComponent<Animator> ().SetBool ("goHide", true);
 		description.AddComponent<InstantiatePendingMenu> ();
 		description.AddComponent<DestroyQuestDetailPanel> ();
 		QuestUIListener q = questPanel.AddComponent<QuestUIListener> ();

@@ -73,7 +73,7 @@ public class MovementTests
 		World.Run ("send Manager OnRunDown", "stick 0 1", "wait 1");
 		Assert.InRange (Player.position.z, 16, 17);
 		Assert.True (World.Logged ("Sound: RUNNING (loop)"));
-		Assert.InRange (Music, 0.45f, 0.55f);
+		Assert.InRange (Music, 0.28f, 0.34f);
 		Assert.Equal (1f, GameObject.Find ("SupportPlayerWolf1").GetComponent<Animator> ().GetFloat ("Speed"));
 		Assert.True (Shown ("RunStatus: Running"));
 		World.Run ("send Manager OnRunUp", "wait 1");
