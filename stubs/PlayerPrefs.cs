@@ -70,7 +70,7 @@ namespace PreviewLabs
 			File.WriteAllLines(path, lines);
 		}
 
-		// A missing key, or one kept with another type, gives the default.
+		// A missing key gives the default.
 		static T Get<T>(string key, T defaultValue)
 		{
 			Load();
@@ -90,7 +90,7 @@ namespace PreviewLabs
 		// returns the file's path.
 		static string Load()
 		{
-			string path = Path.Combine(UnityEngine.Application.persistentDataPath ?? "", FileName);
+			string path = Path.Combine(UnityEngine.Application.persistentDataPath, FileName);
 			if (path == loadedFrom)
 				return path;
 			values.Clear();
@@ -99,18 +99,8 @@ namespace PreviewLabs
 				return path;
 			foreach (string line in File.ReadAllLines(path))
 			{
-				// Split at the last two tabs, so a key may hold a tab. Lines that don't read are skipped.
-				int valueTab = line.LastIndexOf('\t');
-				if (valueTab <= 0)
-					continue;
-				int typeTab = line.LastIndexOf('\t', valueTab - 1);
-				if (typeTab < 0)
-					continue;
-				string key = line.Substring(0, typeTab);
-				string type = line.Substring(typeTab + 1, valueTab - typeTab - 1);
-				object value = Parse(type, line.Substring(valueTab + 1));
-				if (value != null)
-					values[key] = value;
+				string[] field = line.Split('\t');
+				values[field[0]] = Parse(field[1], field[2]);
 			}
 			return path;
 		}
@@ -136,24 +126,10 @@ namespace PreviewLabs
 		static object Parse(string type, string text)
 		{
 			if (type == "bool")
-			{
-				bool b;
-				if (bool.TryParse(text, out b))
-					return b;
-			}
-			else if (type == "int")
-			{
-				int i;
-				if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
-					return i;
-			}
-			else if (type == "float")
-			{
-				float f;
-				if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
-					return f;
-			}
-			return null;
+				return bool.Parse(text);
+			if (type == "int")
+				return int.Parse(text, CultureInfo.InvariantCulture);
+			return float.Parse(text, CultureInfo.InvariantCulture);
 		}
 	}
 }
