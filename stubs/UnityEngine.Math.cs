@@ -76,8 +76,6 @@ namespace UnityEngine
 			return Axis (0, y) * Axis (1, x) * Axis (2, z);
 		}
 
-		public static Quaternion Euler (Vector3 e) { return Euler (e.x, e.y, e.z); }
-
 		static Quaternion Axis (int axis, float degrees)
 		{
 			float h = degrees * Mathf.Deg2Rad / 2, s = (float)Math.Sin (h), c = (float)Math.Cos (h);

@@ -75,8 +75,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 
-		public GameObject () : this ("New Game Object") { }
-
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -225,7 +223,7 @@ namespace UnityEngine
 			set { localRot = parentTransform is null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		/// <summary>Rotates about the object's own axes.</summary>
