@@ -10,7 +10,6 @@ public class HuntingTests
 	static EventHandler Hud => World.Get<EventHandler> ("Manager");
 	static QuestManager Quests => World.Get<QuestManager> ("Manager");
 	static InstantiatePendingMenu Pending => World.Get<InstantiatePendingMenu> ("QuestDescription");
-	static int Count (string line) => Host.log.Count (l => l == line);
 
 	static void Place (float x, float z)
 	{
@@ -108,7 +107,7 @@ public class HuntingTests
 		Assert.DoesNotContain ("lbl_2:", screen);
 		Assert.Equal ("buffalo", World.Get<QuestUIListener> ("QuestPanel").image_1.sprite.name);
 		Assert.Equal (0.5f, World.Get<CanvasGroup> ("QuestPanel").alpha);
-		Assert.Equal (4, Count ("Sound: QUESTCOMPLETIONSOUND"));
+		Assert.Equal (4, World.Logs ("Sound: QUESTCOMPLETIONSOUND"));
 		Assert.Equal (40, UserPrefs.totalCoins);
 		Assert.Equal (200f, ExperienceManager.totalExpEarned);
 	}
@@ -138,7 +137,7 @@ public class HuntingTests
 		Assert.Contains ("lbl_Level: 0", World.Screen ());
 		Hud.playerHealthDown (50);
 		Hud.GetComponent<ExperienceManager> ().saveExp (300);
-		Assert.Equal (4, Count ("Sound: LEVELUPSOUND"));
+		Assert.Equal (4, World.Logs ("Sound: LEVELUPSOUND"));
 		Assert.NotNull (GameObject.Find ("LevelUpEffect(Clone)"));
 		Assert.Equal (1f, Hud.healthBar.fillAmount);
 		Assert.NotNull (GameObject.Find ("Stag"));
@@ -265,8 +264,8 @@ public class HuntingTests
 			World.Run ("send PlayerWolf playerAttack", "wait 1");
 		Assert.Equal (0f, Hud.healthBar.fillAmount);
 		Assert.True (Player.GetComponent<Animator> ().GetBool ("IsDeath"));
-		Assert.Equal (1, Count ("Sound: PLAYERDEATHSOUND"));
-		Assert.Equal (1, Count ("GA Design: Fox::Death"));
+		Assert.Equal (1, World.Logs ("Sound: PLAYERDEATHSOUND"));
+		Assert.Equal (1, World.Logs ("GA Design: Fox::Death"));
 		Assert.True (World.Logged ("Ads: DisplayAd"));
 		Assert.Equal (25f, World.Get<Type1NPCAnimalController> ("Cyclop").health);
 
@@ -310,16 +309,16 @@ public class HuntingTests
 			Assert.False (Pending.Unlock_menu);
 			GameObject.Find (i < 3 ? "LevelAnimalUnlock(Clone)" : "LevelComplete(Clone)").SetActive (false);
 		}
-		Assert.Equal (0, Count ("Ads: ShowMopubAdOnLevelEnd"));
+		Assert.Equal (0, World.Logs ("Ads: ShowMopubAdOnLevelEnd"));
 
 		Quests.updateQuest ("Deer");
 		Assert.Contains ("qdlbl_1: Fight with a Wolf", World.Screen ());
 		World.Run ("send QuestDescription onBtnClick");
-		Assert.Equal (0, Count ("Ads: ShowMopubAdOnLevelEnd"));
+		Assert.Equal (0, World.Logs ("Ads: ShowMopubAdOnLevelEnd"));
 		World.Run ("send QuestDescription onBtnClick", "wait 2.9");
-		Assert.Equal (1, Count ("Ads: ShowMopubAdOnLevelEnd"));
-		Assert.Equal (0, Count ("Ads: DisplayAd"));
+		Assert.Equal (1, World.Logs ("Ads: ShowMopubAdOnLevelEnd"));
+		Assert.Equal (0, World.Logs ("Ads: DisplayAd"));
 		World.Run ("wait 0.2");
-		Assert.Equal (1, Count ("Ads: DisplayAd"));
+		Assert.Equal (1, World.Logs ("Ads: DisplayAd"));
 	}
 }

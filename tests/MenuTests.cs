@@ -9,11 +9,7 @@ public class MenuTests
 {
 	static GameManager Game { get { return World.Get<GameManager> ("GameManager"); } }
 
-	static int Count (string line) { return Host.log.Count (l => l == line); }
-
 	static CanvasGroup Group (string name) { return World.Get<CanvasGroup> (name); }
-
-	static bool Shown (string panel) { return World.Screen ().Contains (panel); }
 
 	static void State (params string[] states)
 	{
@@ -36,15 +32,15 @@ public class MenuTests
 		World.CloseTutorial ();
 		Assert.True (World.Logged ("GA Design: GameLaunch::Splash"));
 		State ("MAINMENU");
-		Assert.True (Shown ("MainMenu(Clone)"));
+		Assert.True (World.Shown ("MainMenu(Clone)"));
 		State ("STORE", "MAINMENU");
-		Assert.Equal (1, Count ("Ads: ShowMopubAdOnMainMenuScreen"));
+		Assert.Equal (1, World.Logs ("Ads: ShowMopubAdOnMainMenuScreen"));
 		State ("GAMEPLAY");
-		Assert.False (Shown ("MainMenu(Clone)"));
+		Assert.False (World.Shown ("MainMenu(Clone)"));
 		Assert.True (World.Logged ("GA Design: PlayArea:Start") && World.Logged ("Ads: DisplayAd"));
 		State ("MAINMENU", "FAMILYMENU", "MAINMENU", "EVOLVEMENU", "MAINMENU", "LEVELEXIT", "MAINMENU");
-		Assert.Equal (5, Count ("Ads: ShowMopubAdOnMainMenuScreen"));
-		Assert.Equal (2, Count ("Ads: RequestForMopubAd"));
+		Assert.Equal (5, World.Logs ("Ads: ShowMopubAdOnMainMenuScreen"));
+		Assert.Equal (2, World.Logs ("Ads: RequestForMopubAd"));
 		State ("VEHICLESELECTIONMENU", "DOOROPENED", "DOORCLOSED");
 		Assert.True (World.Logged ("Ads: ShowMopubAdOnLevelEnd"));
 		Assert.True (UserPrefs.openDoor && UserPrefs.closeDoor);
@@ -52,7 +48,7 @@ public class MenuTests
 		Assert.Equal (GameManager.GameState.LEVELCOMPLETE, Game.GetCurrentGameState ());
 		State ("LEVELCOMPLETE");
 		Assert.Equal (GameManager.GameState.RATEUS, Game.GetCurrentGameState ());
-		Assert.True (Shown ("RateUs(Clone)"));
+		Assert.True (World.Shown ("RateUs(Clone)"));
 	}
 
 	[Fact]
@@ -90,7 +86,7 @@ public class MenuTests
 		World.CloseTutorial ();
 		State ("GAMEPLAY");
 		Open ("Store", "StoreMenu");
-		Assert.True (Shown ("lbl_CoinsStoreMenu: 0") && Shown ("sprite_PurchaseAddRemove"));
+		Assert.True (World.Shown ("lbl_CoinsStoreMenu: 0") && World.Shown ("sprite_PurchaseAddRemove"));
 		string[] coins = { "2500", "8000", "11000", "23500", "40000" };
 		for (int i = 0; i < 5; i++) {
 			World.Run ("send btn_Package" + (i + 1) + " BtnOnClick");
@@ -106,12 +102,12 @@ public class MenuTests
 		// Opened from the main menu after gameplay: back returns to gameplay and the start menu.
 		World.Run ("send btn_Back BtnOnClick", "wait 0.1");
 		Assert.Equal (GameManager.GameState.GAMEPLAY, Game.GetCurrentGameState ());
-		Assert.True (Shown ("MainMenu(Clone)") && !Shown ("StoreMenu(Clone)"));
+		Assert.True (World.Shown ("MainMenu(Clone)") && !World.Shown ("StoreMenu(Clone)"));
 		// After a crash, back only returns to that state.
 		State ("CRASHED", "STORE");
 		World.Run ("send btn_Back BtnOnClick", "wait 0.1");
 		Assert.Equal (GameManager.GameState.CRASHED, Game.GetCurrentGameState ());
-		Assert.False (Shown ("MainMenu(Clone)") || Shown ("StoreMenu(Clone)"));
+		Assert.False (World.Shown ("MainMenu(Clone)") || World.Shown ("StoreMenu(Clone)"));
 
 		World.Run ("send GameManager Restore", "send GameManager ShowLeaderBoard", "send GameManager ShowAchievements", "send GameManager GoogleSignIn");
 		foreach (string line in new[] { "Store: RestoreCompletedTransactions: nothing to restore", "GC: ShowLeaderBoard", "GC: ShowAchievements", "GC: GoogleSignIn refused: the sign-in service is not here" })
@@ -131,10 +127,10 @@ public class MenuTests
 		Assert.True (World.Logged ("GoogleIAB: consumeProduct com.brilaro.iceage.coins8000") && World.Logged ("GA Business: Store:IAP:Success: 199 USD"));
 		// A billing answer that comes later reaches the open store's label through MenuManager.
 		Game.PurchaseProductResult ("com.brilaro.iceage.coins2500", true);
-		Assert.True (Shown ("lbl_CoinsStoreMenu: 10500"));
+		Assert.True (World.Shown ("lbl_CoinsStoreMenu: 10500"));
 		World.Run ("send btn_Back BtnOnClick", "wait 0.1", "send btn_OpenStore OnClick StoreMenu", "wait 0.1");
-		Assert.True (Shown ("lbl_CoinsStoreMenu: 10500"));
-		Assert.False (Shown ("sprite_PurchaseAddRemove"));
+		Assert.True (World.Shown ("lbl_CoinsStoreMenu: 10500"));
+		Assert.False (World.Shown ("sprite_PurchaseAddRemove"));
 	}
 
 	[Fact]
@@ -157,9 +153,9 @@ public class MenuTests
 		Assert.True (PlayerPrefs.GetBool ("isStagUnlocked") && GameObject.Find ("Stag") != null);
 		Assert.True (Group ("lockStag").alpha == 0 && Group ("panelUnlockStag").alpha == 0);
 		Assert.Equal (2, World.Get<InstantiatePendingMenu> ("QuestDescription").Menu_Num);
-		Assert.False (Shown ("LevelAnimalUnlock(Clone)"));
+		Assert.False (World.Shown ("LevelAnimalUnlock(Clone)"));
 		World.Run ("send QuestDescription onBtnClick", "wait 0.1");
-		Assert.True (Shown ("LevelAnimalUnlock(Clone)"));
+		Assert.True (World.Shown ("LevelAnimalUnlock(Clone)"));
 		World.Run ("send LevelAnimalUnlock(Clone) SetActive false");
 
 		// Short of coins: the smallest package covering 1100 is asked for, unpaid.
@@ -173,7 +169,7 @@ public class MenuTests
 		Assert.False (UserPrefs.isLionUnlocked);
 		UserPrefs.currentLevel = 1;
 		World.Run ("send btn_Unlock BtnOnClick", "wait 0.1");
-		Assert.True (UserPrefs.isLionUnlocked && GameObject.Find ("Lion") != null && Shown ("LevelAnimalUnlock(Clone)"));
+		Assert.True (UserPrefs.isLionUnlocked && GameObject.Find ("Lion") != null && World.Shown ("LevelAnimalUnlock(Clone)"));
 		Assert.Equal (0, UserPrefs.totalCoins);
 	}
 
@@ -193,7 +189,7 @@ public class MenuTests
 		World.Run ("wait 0.6");
 		Assert.True (World.Logged ("GA Design: RateUS::Rate") && World.Logged ("OpenURL: market://details?id=com.brilaro.beasts.iceage"));
 		Assert.True (UserPrefs.isRatesUS);
-		Assert.False (Shown ("RateUs(Clone)"));
+		Assert.False (World.Shown ("RateUs(Clone)"));
 		State ("LEVELCOMPLETE", "LEVELCOMPLETE", "LEVELCOMPLETE");
 		Assert.Equal (GameManager.GameState.LEVELCOMPLETE, Game.GetCurrentGameState ());
 	}
@@ -205,9 +201,9 @@ public class MenuTests
 		World.CloseTutorial ();
 		Open ("PlayerSelection", "PlayerSelection");
 		Image previous = World.Get<Image> ("btn_PreviousPlayer"), next = World.Get<Image> ("btn_NextPlayer");
-		Assert.True (UserPrefs.playerID == 0 && Shown ("StatsWolf") && !previous.enabled && next.enabled);
+		Assert.True (UserPrefs.playerID == 0 && World.Shown ("StatsWolf") && !previous.enabled && next.enabled);
 		World.Run ("send Selector NextOnCLick", "wait 5.1");
-		Assert.True (UserPrefs.playerID == 1 && Shown ("StatsBear") && !Shown ("StatsWolf") && previous.enabled);
+		Assert.True (UserPrefs.playerID == 1 && World.Shown ("StatsBear") && !World.Shown ("StatsWolf") && previous.enabled);
 		Assert.True (Vector3.Distance (Camera.main.transform.position, GameObject.Find ("pos2").transform.position) < 0.01f);
 		World.Run ("send Selector NextOnCLick", "send Selector NextOnCLick", "send Selector NextOnCLick");
 		Assert.True (UserPrefs.playerID == 3 && !next.enabled && !World.Get<Button> ("btn_NextPlayer").interactable);
@@ -228,12 +224,12 @@ public class MenuTests
 		World.Run ("send PauseMenu pauseGame", "wait 0.1");
 		Assert.Equal (0, Time.timeScale);
 		Assert.All (buttons, b => Assert.False (Group (b).interactable || Group (b).blocksRaycasts));
-		Assert.True (World.Get<EasyMobileJoystick> ("Joystick").pause && Shown ("radarBG (-1220,-1220)"));
+		Assert.True (World.Get<EasyMobileJoystick> ("Joystick").pause && World.Shown ("radarBG (-1220,-1220)"));
 		Assert.True (World.Logged ("Ads: ShowMopubAdOnLevelEnd"));
 		World.Run ("send PauseMenu resumeGame", "wait 0.1");
 		Assert.Equal (1, Time.timeScale);
 		Assert.All (buttons, b => Assert.True (Group (b).interactable && Group (b).blocksRaycasts));
-		Assert.False (World.Get<EasyMobileJoystick> ("Joystick").pause || Shown ("radarBG (-1220,-1220)"));
+		Assert.False (World.Get<EasyMobileJoystick> ("Joystick").pause || World.Shown ("radarBG (-1220,-1220)"));
 		Assert.False (World.Logged ("Ads: DisplayAd"));
 		World.Run ("wait 3");
 		Assert.True (World.Logged ("Ads: DisplayAd"));
@@ -245,13 +241,13 @@ public class MenuTests
 	public void TutorialPausesAtLevelZeroAndTheCalloutFollows ()
 	{
 		World.Start ();
-		Assert.True (Shown ("radarBG (-1220,-1220)") && Time.timeScale == 1);
+		Assert.True (World.Shown ("radarBG (-1220,-1220)") && Time.timeScale == 1);
 		World.Run ("wait 0.6");
 		Assert.Equal (0, Time.timeScale);
 		World.Run ("send btn_CloseTutorial onBtnClick", "wait 2.8");
-		Assert.True (Time.timeScale == 1 && GameObject.Find ("Tutorial") == null && !Shown ("Camera: Your quest"));
+		Assert.True (Time.timeScale == 1 && GameObject.Find ("Tutorial") == null && !World.Shown ("Camera: Your quest"));
 		World.Run ("wait 0.3");
-		Assert.True (Shown ("Camera: Your quest"));
+		Assert.True (World.Shown ("Camera: Your quest"));
 
 		// At night the tutorial switches the night effect off.
 		World.Start ();
@@ -263,9 +259,9 @@ public class MenuTests
 
 		World.Start (() => { PlayerPrefs.SetBool ("gameStarted", true); PlayerPrefs.SetInt ("currentExpLevel", 1); });
 		World.Run ("wait 0.1");
-		Assert.True (GameObject.Find ("Tutorial") == null && !Shown ("Camera: Your quest"));
+		Assert.True (GameObject.Find ("Tutorial") == null && !World.Shown ("Camera: Your quest"));
 		World.Run ("wait 3");
-		Assert.True (Shown ("Camera: Your quest") && Time.timeScale == 1);
+		Assert.True (World.Shown ("Camera: Your quest") && Time.timeScale == 1);
 
 		World.Start (() => { PlayerPrefs.SetBool ("gameStarted", true); PlayerPrefs.SetInt ("currentExpLevel", 1); PlayerPrefs.SetInt ("currentQuest", 2); });
 		World.Run ("wait 3.2");

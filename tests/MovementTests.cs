@@ -9,8 +9,6 @@ public class MovementTests
 	static Transform Player { get { return GameObject.FindWithTag ("Player").transform; } }
 	static Animator Anim { get { return GameObject.FindWithTag ("Player").GetComponent<Animator> (); } }
 	static int Count (string name) { return Host.SceneObjects ().Count (g => g.name == name); }
-	static int Logs (string line) { return Host.log.Count (l => l == line); }
-	static bool Shown (string name) { return World.Screen ().Contains (name); }
 	static float Fill (string bar) { return GameObject.Find (bar).GetComponent<Image> ().fillAmount; }
 	static float Music { get { return GameObject.Find ("SoundManager").GetComponent<AudioSource> ().volume; } }
 
@@ -46,7 +44,7 @@ public class MovementTests
 		Assert.True (Player.position.x < -1);
 		Assert.True (Anim.GetBool ("IsIdle"));
 		Assert.Equal (GameManager.SoundState.MUTERUNNING, GameManager.Instance.GetSoundState ());
-		Assert.Equal (1, Logs ("GA Design: Tutorial::MoveFoxFirstTime"));
+		Assert.Equal (1, World.Logs ("GA Design: Tutorial::MoveFoxFirstTime"));
 		Assert.Equal (1, PreviewLabs.PlayerPrefs.GetInt ("tutorialLevel"));
 		Assert.Empty (Host.errors);
 	}
@@ -75,10 +73,10 @@ public class MovementTests
 		Assert.True (World.Logged ("Sound: RUNNING (loop)"));
 		Assert.InRange (Music, 0.28f, 0.34f);
 		Assert.Equal (1f, GameObject.Find ("SupportPlayerWolf1").GetComponent<Animator> ().GetFloat ("Speed"));
-		Assert.True (Shown ("RunStatus: Running"));
+		Assert.True (World.Shown ("RunStatus: Running"));
 		World.Run ("send Manager OnRunUp", "wait 1");
 		Assert.InRange (Player.position.z, 23, 25);
-		Assert.False (Shown ("RunStatus"));
+		Assert.False (World.Shown ("RunStatus"));
 		Assert.Equal (0f, GameObject.Find ("SupportPlayerWolf2").GetComponent<Animator> ().GetFloat ("Speed"));
 		World.Run ("send Manager OnRunDown", "wait 3");
 		float low = Music;
@@ -115,19 +113,19 @@ public class MovementTests
 		Start ();
 		World.Run ("wait 5");
 		WalkTo (-20, 0);
-		Assert.True (Shown ("DigButtonPanel"));
+		Assert.True (World.Shown ("DigButtonPanel"));
 		World.Run ("send Manager OnDigDown", "wait 1");
 		Assert.True (Anim.GetBool ("IsDig"));
 		Assert.True (World.Logged ("Sound: DIGSOUND"));
 		Assert.Equal (1, Count ("WaterSurfaceSplash(Clone)"));
 		Assert.InRange (Fill ("DigProgressBar"), 0.64f, 0.68f);
 		World.Run ("wait 2.1");
-		Assert.False (Shown ("DigButtonPanel"));
-		Assert.True (Shown ("CongratulationsMenu(Clone)"));
+		Assert.False (World.Shown ("DigButtonPanel"));
+		Assert.True (World.Shown ("CongratulationsMenu(Clone)"));
 		float x = Player.position.x;
 		World.Run ("stick 0 1", "wait 0.5", "send Manager OnDigUp", "wait 5");
 		Assert.True (Player.position.x < x - 3);
-		Assert.False (Shown ("CongratulationsMenu(Clone)"));
+		Assert.False (World.Shown ("CongratulationsMenu(Clone)"));
 		Assert.Equal (0, Count ("WaterSurfaceSplash(Clone)"));
 	}
 
@@ -136,14 +134,14 @@ public class MovementTests
 	{
 		Start ();
 		WalkTo (-20, 0);
-		Assert.False (Shown ("DigButtonPanel"));
+		Assert.False (World.Shown ("DigButtonPanel"));
 		World.Run ("stick 0 -1", "wait 1", "stick 0 0", "wait 3", "stick 0 1", "wait 1", "stick 0 0", "wait 0.1");
-		Assert.True (Shown ("DigButtonPanel"));
+		Assert.True (World.Shown ("DigButtonPanel"));
 		World.Run ("send Manager OnDigDown", "wait 1", "send Manager OnDigUp", "wait 0.1");
 		Assert.Equal (1f, Fill ("DigProgressBar"));
 		Assert.Equal (0, Count ("WaterSurfaceSplash(Clone)"));
 		World.Run ("stick 0 1", "wait 1");
-		Assert.False (Shown ("DigButtonPanel"));
+		Assert.False (World.Shown ("DigButtonPanel"));
 	}
 
 	[Fact]
@@ -155,7 +153,7 @@ public class MovementTests
 		WalkTo (-20, 0, 6.5f);
 		World.Run ("send Manager OnDigDown", "wait 1.3");
 		Assert.Equal ("Jaw", GameObject.Find ("fish1(Clone)").transform.parent.name);
-		Assert.True (Shown ("HealthBar: 80%"));
+		Assert.True (World.Shown ("HealthBar: 80%"));
 		World.Run ("wait 4");
 		Assert.Equal (0, Count ("fish1(Clone)"));
 		World.Run ("send Manager OnDigUp", "send btn_Fish OnBtnClick");
@@ -171,7 +169,7 @@ public class MovementTests
 		Start ();
 		World.Run ("wait 2");
 		WalkTo (-20, -20);
-		Assert.True (Shown ("DrinkButtonPanel"));
+		Assert.True (World.Shown ("DrinkButtonPanel"));
 		Vector3 at = Player.position;
 		World.Run ("send Manager OnDrinkDown", "stick 0 1", "wait 1");
 		Assert.True (Anim.GetBool ("IsDig"));
@@ -180,7 +178,7 @@ public class MovementTests
 		Assert.True (at == Player.position);
 		World.Run ("send Manager OnDrinkUp", "wait 0.6");
 		Assert.True (Vector3.Distance (at, Player.position) > 3);
-		Assert.False (Shown ("DrinkButtonPanel"));
+		Assert.False (World.Shown ("DrinkButtonPanel"));
 	}
 
 	[Fact]
@@ -191,9 +189,9 @@ public class MovementTests
 		WalkTo (-20, -20);
 		GameObject.Find ("DrinkProgressBar").GetComponent<Image> ().fillAmount = 0.01f;
 		World.Run ("send Manager OnDrinkDown", "wait 1", "send Manager OnDrinkUp", "stick 0 -1", "wait 1", "stick 0 1", "wait 1", "stick 0 0", "wait 0.1");
-		Assert.False (Shown ("DrinkButtonPanel"));
+		Assert.False (World.Shown ("DrinkButtonPanel"));
 		World.Run ("stick 0 -1", "wait 1", "stick 0 0", "wait 7", "stick 0 1", "wait 1", "stick 0 0", "wait 0.1");
-		Assert.True (Shown ("DrinkButtonPanel"));
+		Assert.True (World.Shown ("DrinkButtonPanel"));
 		Assert.Equal (1f, Fill ("DrinkProgressBar"));
 	}
 
@@ -208,12 +206,12 @@ public class MovementTests
 		World.Run ("wait 2.1");
 		Assert.Equal (DayNightController.DayPhase.Night, World.Get<DayNightController> ("DayNightManager").currentPhase);
 		Assert.True (GameObject.Find ("NightEffect").activeSelf);
-		Assert.True (Shown ("HealthBar: 100%"));
-		Assert.True (Shown ("CongratulationsMenu(Clone)"));
+		Assert.True (World.Shown ("HealthBar: 100%"));
+		Assert.True (World.Shown ("CongratulationsMenu(Clone)"));
 		Assert.Equal (1, Count ("SleepEffect(Clone)"));
-		Assert.False (Shown ("SleepButtonPanel"));
+		Assert.False (World.Shown ("SleepButtonPanel"));
 		World.Run ("wait 5");
-		Assert.False (Shown ("CongratulationsMenu(Clone)"));
+		Assert.False (World.Shown ("CongratulationsMenu(Clone)"));
 		World.Run ("wait 5", "send Manager onSleepBtnClick", "wait 2.1");
 		Assert.Equal (DayNightController.DayPhase.Day, World.Get<DayNightController> ("DayNightManager").currentPhase);
 	}
@@ -224,12 +222,12 @@ public class MovementTests
 		Start ();
 		MateManager mates = World.Get<MateManager> ("Manager");
 		World.Run ("send Manager onSleepBtnClick", "wait 0.1");
-		Assert.True (Shown ("SleepText: Find a sleeping place"));
+		Assert.True (World.Shown ("SleepText: Find a sleeping place"));
 		Assert.False (mates.mateExperienceText.activeSelf || mates.mateFindText.activeSelf);
 		Assert.False (Anim.GetBool ("IsSleep"));
 		World.Run ("wait 3");
-		Assert.False (Shown ("SleepText"));
-		Assert.True (Shown ("SleepButtonPanel"));
+		Assert.False (World.Shown ("SleepText"));
+		Assert.True (World.Shown ("SleepButtonPanel"));
 	}
 
 	[Fact]
@@ -237,13 +235,13 @@ public class MovementTests
 	{
 		Start (2);
 		WalkTo (-40, -20);
-		Assert.True (Shown ("PlayerSpecificButtonPanel"));
+		Assert.True (World.Shown ("PlayerSpecificButtonPanel"));
 		float x = Player.position.x;
 		World.Run ("send btn_PlayerSpecific onBtnClick", "wait 0.1");
 		Assert.True (Anim.GetBool ("IsYes"));
 		World.Run ("wait 1");
 		Assert.InRange (x - Player.position.x, 10, 20);
-		Assert.False (Shown ("PlayerSpecificButtonPanel"));
+		Assert.False (World.Shown ("PlayerSpecificButtonPanel"));
 		x = Player.position.x;
 		World.Run ("wait 1");
 		Assert.Equal (x, Player.position.x);
@@ -254,7 +252,7 @@ public class MovementTests
 	{
 		Start ();
 		WalkTo (-40, -20);
-		Assert.False (Shown ("PlayerSpecificButtonPanel"));
+		Assert.False (World.Shown ("PlayerSpecificButtonPanel"));
 		Vector3 at = Player.position;
 		World.Run ("send btn_PlayerSpecific onBtnClick", "wait 0.5");
 		Assert.Equal (at, Player.position);
@@ -272,7 +270,7 @@ public class MovementTests
 		Assert.True (pending.Unlock_menu);
 		Assert.Equal (0, pending.Menu_Num);
 		World.Run ("send QuestDescription onBtnClick", "wait 0.1");
-		Assert.True (Shown ("lbl_LevelAnimalUnlock: Attack Power activated."));
+		Assert.True (World.Shown ("lbl_LevelAnimalUnlock: Attack Power activated."));
 		World.Run ("stick 0 1", "wait 1", "stick 0 0", "wait 30");
 		Assert.True (Variables.isAttackBuff);
 		Transform item = GameObject.Find ("AttackBuffItem(Clone)").transform;
@@ -289,7 +287,7 @@ public class MovementTests
 		Start ();
 		World.Run ("send QuestDescription onBtnClick");
 		WalkTo (40, 0);
-		Assert.True (Shown ("lbl_LevelAnimalUnlock: Attack Power activated."));
+		Assert.True (World.Shown ("lbl_LevelAnimalUnlock: Attack Power activated."));
 		// Standing on the spot, the item comes back after 30 s and is taken again.
 		World.Run ("wait 41");
 		Assert.True (Variables.isAttackBuff);
@@ -302,11 +300,11 @@ public class MovementTests
 		Start ();
 		WalkTo (-40, 0);
 		Assert.Equal (1, PreviewLabs.PlayerPrefs.GetInt ("stealthCounter"));
-		Assert.True (Shown ("lbl_StealthCount: 1"));
+		Assert.True (World.Shown ("lbl_StealthCount: 1"));
 		Assert.Equal (1, Count ("StealthEffect1(Clone)"));
 		Assert.Equal (1, World.Get<InstantiatePendingMenu> ("QuestDescription").Menu_Num);
 		World.Run ("send QuestDescription onBtnClick", "wait 0.1");
-		Assert.True (Shown ("lbl_LevelAnimalUnlock: Stealth Power +1."));
+		Assert.True (World.Shown ("lbl_LevelAnimalUnlock: Stealth Power +1."));
 		UserPrefs.stealthCounter = 5;
 		World.Run ("wait 31");
 		Assert.Equal (5, UserPrefs.stealthCounter);
@@ -318,8 +316,8 @@ public class MovementTests
 	{
 		Start (0, true);
 		World.Run ("send Manager OnRunDown", "stick 0 1", "wait 0.5", "send Manager OnRunUp");
-		Assert.Equal (1, Logs ("Particles: SnowEffect1"));
-		Assert.Equal (1, Logs ("Particles: SnowEffect2"));
+		Assert.Equal (1, World.Logs ("Particles: SnowEffect1"));
+		Assert.Equal (1, World.Logs ("Particles: SnowEffect2"));
 		WalkTo (0, -58);
 		Assert.InRange (Splashes (true), 4, 5);
 		Assert.NotEqual (0, Splashes (false));
@@ -327,8 +325,8 @@ public class MovementTests
 		Assert.InRange (Splashes (true), 15, 17);
 		World.Run ("wait 1");
 		Assert.InRange (Player.position.z, -70, -50);
-		Assert.Equal (2, Logs ("Sound: WATERSPLASHSOUND"));
-		Assert.Equal (1, Logs ("Particles: SnowEffect1"));
+		Assert.Equal (2, World.Logs ("Sound: WATERSPLASHSOUND"));
+		Assert.Equal (1, World.Logs ("Particles: SnowEffect1"));
 	}
 
 	/// <summary>The splashes of the last second: the player's (at x 0) or the companions'.</summary>

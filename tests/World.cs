@@ -52,6 +52,11 @@ public static class World
 
 	public static bool Logged (string line) { return Host.log.Contains (line); }
 
+	/// <summary>How many times the game printed that line.</summary>
+	public static int Logs (string line) { return Host.log.Count (l => l == line); }
+
+	public static bool Shown (string text) { return Screen ().Contains (text); }
+
 	/// <summary>Closes the tutorial, as its close button does.</summary>
 	public static void CloseTutorial () { Run ("send btn_CloseTutorial onBtnClick", "wait 0.1"); }
 }
