@@ -179,8 +179,8 @@ public static class GameScene
 		anim.AddClipEvent ("IsSleep", "SleepEffect", 2f);
 		anim.AddClipEvent ("IsYes", "setJumpFalse", 0.3f);
 		anim.AddClipEvent ("IsHit2", "PlayHitSound", 0.1f);
-		anim.AddClipEvent ("IsLocomotion", "showFrontSnowOnRun", 0.2f);
-		anim.AddClipEvent ("IsLocomotion", "showBackSnowOnRun", 0.4f);
+		anim.AddClipEvent ("IsLocomotion", "showFrontSnowOnRun", 0.2f, 0.6f);
+		anim.AddClipEvent ("IsLocomotion", "showBackSnowOnRun", 0.4f, 0.6f);
 		Obj ("SnowEffect1", player).AddComponent<ParticleSystem> ();
 		Obj ("SnowEffect2", player).AddComponent<ParticleSystem> ();
 		Obj ("SupportPosition1", player, "SupportPosition", -2, 0, -2);

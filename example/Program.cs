@@ -26,31 +26,35 @@ public static class Commands
 		string[] w = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w [0].StartsWith ("#"))
 			return;
-		switch (w [0]) {
-		case "stick":
-			Host.drag = new Vector2 (float.Parse (w [1]), float.Parse (w [2]));
-			break;
-		case "send":
-			Send (w [1], w [2], w.Length > 3 ? w [3] : null);
-			break;
-		case "key":
-			Host.Key (w [1]);
-			Host.Frame ();
-			break;
-		case "tap":
-			Host.Tap (float.Parse (w [1]), float.Parse (w [2]));
-			Host.Frame ();
-			break;
-		case "wait":
-			Host.Run (float.Parse (w [1]));
-			break;
-		case "screen":
-			foreach (string s in Screen ())
-				Console.WriteLine (s);
-			break;
-		default:
+		// A missing or unreadable argument prints the same help as an unknown command.
+		try {
+			switch (w [0]) {
+			case "stick":
+				Host.drag = new Vector2 (float.Parse (w [1]), float.Parse (w [2]));
+				break;
+			case "send":
+				Send (w [1], w [2], w.Length > 3 ? w [3] : null);
+				break;
+			case "key":
+				Host.Key (w [1]);
+				Host.Frame ();
+				break;
+			case "tap":
+				Host.Tap (float.Parse (w [1]), float.Parse (w [2]));
+				Host.Frame ();
+				break;
+			case "wait":
+				Host.Run (float.Parse (w [1]));
+				break;
+			case "screen":
+				foreach (string s in Screen ())
+					Console.WriteLine (s);
+				break;
+			default:
+				throw new FormatException ();
+			}
+		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
 			Console.WriteLine ("Commands: stick X Y | send OBJECT METHOD [ARG] | key K | tap X Y | wait SECONDS | screen");
-			break;
 		}
 	}
 

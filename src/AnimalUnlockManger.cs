@@ -21,16 +21,23 @@ public class AnimalUnlockManger : MonoBehaviour
 
 	public void ActivateStag()
 	{
-		stag.SetActive(true);
+		Activate(stag);
 	}
 
 	public void ActivateLion()
 	{
-		lion.SetActive(true);
+		Activate(lion);
 	}
 
 	public void ActivateRhino()
 	{
-		rhino.SetActive(true);
+		Activate(rhino);
+	}
+
+	/// <summary>Switches the animal on and has the radar search again, so it shows there.</summary>
+	void Activate(GameObject animal)
+	{
+		animal.SetActive(true);
+		GameObject.FindWithTag("radar").GetComponent<RadarNew>().setSearchFlag();
 	}
 }

@@ -37,6 +37,7 @@ public abstract class NPCAnimalController : MonoBehaviour
 	{
 		GameObject.FindWithTag("Manager").GetComponent<EventHandler>().healthCheck();
 		Destroy(gameObject);
+		GameObject.FindWithTag("radar").GetComponent<RadarNew>().setSearchFlag();
 	}
 
 	void strikeBack()

@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal class Timed
 		{
 			public GameObject target;
-			public string method;
+			public string method, whileTrue;
 			public float due, repeat;
 		}
 
@@ -192,8 +192,13 @@ namespace UnityEngine
 			}
 			foreach (Timed t in messages.Where (t => t.due <= Time.time).ToList ()) {
 				messages.Remove (t);
-				if (t.target)
-					t.target.SendMessage (t.method, null, SendMessageOptions.DontRequireReceiver);
+				if (!t.target || t.whileTrue != null && !t.target.GetComponent<Animator> ().GetBool (t.whileTrue))
+					continue;
+				if (t.whileTrue != null) {
+					t.due += t.repeat;
+					messages.Add (t);
+				}
+				t.target.SendMessage (t.method, null, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 

@@ -338,14 +338,14 @@ namespace UnityEngine
 		Dictionary<string, object> parameters = new Dictionary<string, object> ();
 		List<ClipEvent> events = new List<ClipEvent> ();
 
-		class ClipEvent { public string boolName, method; public float delay; }
+		class ClipEvent { public string boolName, method; public float delay, length; }
 
 		internal bool played;
 
-		/// <summary>Scene data: when bool boolName turns true (null: when the object first starts its default clip), method is sent to this object after delay seconds.</summary>
-		public void AddClipEvent (string boolName, string method, float delay)
+		/// <summary>Scene data: when bool boolName turns true (null: when the object first starts its default clip), method is sent to this object after delay seconds; a looping clip's length above 0 sends it again every length while the bool stays true.</summary>
+		public void AddClipEvent (string boolName, string method, float delay, float length = 0)
 		{
-			events.Add (new ClipEvent { boolName = boolName, method = method, delay = delay });
+			events.Add (new ClipEvent { boolName = boolName, method = method, delay = delay, length = length });
 		}
 
 		public bool GetBool (string n) { object v; return parameters.TryGetValue (n, out v) && (bool)v; }
@@ -365,8 +365,9 @@ namespace UnityEngine
 		internal void Play (string boolName)
 		{
 			played = true;
+			Host.messages.RemoveAll (t => t.target == gameObject && t.repeat > 0 && t.whileTrue == boolName);
 			foreach (ClipEvent e in events.Where (e => e.boolName == boolName))
-				Host.messages.Add (new Host.Timed { target = gameObject, method = e.method, due = Time.time + e.delay });
+				Host.messages.Add (new Host.Timed { target = gameObject, method = e.method, due = Time.time + e.delay, repeat = e.length, whileTrue = e.length > 0 ? boolName : null });
 		}
 
 		internal override void Cloned () { parameters = new Dictionary<string, object> (parameters); played = false; }

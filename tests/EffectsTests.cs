@@ -47,6 +47,15 @@ public class EffectsTests
 		Assert.Equal (2, Blips ("deer"));
 		Assert.Equal (1, Blips ("mate"));
 		Assert.Equal ("Deer", late.name);
+
+		// Eating a body and switching an animal on make the radar search again.
+		late.GetComponent<Type2NPCAnimalController> ().getHit (0, 0);
+		late.GetComponent<Type2NPCAnimalController> ().getHit (0, 0);
+		GameObject.FindWithTag ("Player").transform.position = new Vector3 (5, 0, 4);
+		World.Run ("wait 2", "send PlayerWolf playerEat", "wait 1.1");
+		Assert.Equal (1, Blips ("deer"));
+		World.Run ("send Manager ActivateStag", "wait 0.1");
+		Assert.Equal (1, Blips ("stag"));
 	}
 
 	[Fact]

@@ -315,9 +315,13 @@ public class MovementTests
 	public void RunningKicksUpSnowAndSplashesInWater ()
 	{
 		Start (0, true);
-		World.Run ("send Manager OnRunDown", "stick 0 1", "wait 0.5", "send Manager OnRunUp");
-		Assert.Equal (1, World.Logs ("Particles: SnowEffect1"));
-		Assert.Equal (1, World.Logs ("Particles: SnowEffect2"));
+		// The locomotion clip loops: its snow events come again and again, but only while running.
+		World.Run ("stick 0 1", "wait 1.1");
+		Assert.False (World.Logged ("Particles: SnowEffect1"));
+		World.Run ("send Manager OnRunDown", "wait 1.3", "send Manager OnRunUp");
+		Assert.Equal (2, World.Logs ("Particles: SnowEffect1"));
+		Assert.Equal (2, World.Logs ("Particles: SnowEffect2"));
+		Player.position = Vector3.zero;
 		WalkTo (0, -58);
 		Assert.InRange (Splashes (true), 4, 5);
 		Assert.NotEqual (0, Splashes (false));
@@ -326,7 +330,7 @@ public class MovementTests
 		World.Run ("wait 1");
 		Assert.InRange (Player.position.z, -70, -50);
 		Assert.Equal (2, World.Logs ("Sound: WATERSPLASHSOUND"));
-		Assert.Equal (1, World.Logs ("Particles: SnowEffect1"));
+		Assert.Equal (2, World.Logs ("Particles: SnowEffect1"));
 	}
 
 	/// <summary>The splashes of the last second: the player's (at x 0) or the companions'.</summary>

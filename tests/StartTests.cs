@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -20,8 +22,14 @@ public class StartTests
 	{
 		World.Start ();
 		World.CloseTutorial ();
-		World.Run ("stick 0 1", "wait 1.3", "stick 0 0", "wait 0.5", "send PlayerWolf playerAttack", "wait 1", "send PlayerWolf playerAttack", "wait 1");
+		// Incomplete lines print the help and the session reads on.
+		TextWriter console = Console.Out;
+		StringWriter typed = new StringWriter ();
+		Console.SetOut (typed);
+		World.Run ("stick 1", "send PlayerWolf", "wait soon", "stick 0 1", "wait 1.3", "stick 0 0", "wait 0.5", "send PlayerWolf playerAttack", "wait 1", "send PlayerWolf playerAttack", "wait 1");
 
+		Console.SetOut (console);
+		Assert.Equal (3, typed.ToString ().Split ("Commands: ").Length - 1);
 		Assert.Contains ("lbl_questNumber: Quest: 2 / 20", World.Screen ());
 		Assert.True (World.Logged ("Sound: PREYDEATHSOUND"));
 		Assert.Empty (Host.errors);
