@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal class Timed
 		{
 			public GameObject target;
-			public string method, whileTrue;
+			public string method, boolName;
 			public float due, repeat;
 		}
 
@@ -192,9 +192,10 @@ namespace UnityEngine
 			}
 			foreach (Timed t in messages.Where (t => t.due <= Time.time).ToList ()) {
 				messages.Remove (t);
-				if (!t.target || t.whileTrue != null && !t.target.GetComponent<Animator> ().GetBool (t.whileTrue))
+				// A looping clip's event (repeat above 0) comes again only while its bool stays true.
+				if (!t.target || t.repeat > 0 && !t.target.GetComponent<Animator> ().GetBool (t.boolName))
 					continue;
-				if (t.whileTrue != null) {
+				if (t.repeat > 0) {
 					t.due += t.repeat;
 					messages.Add (t);
 				}

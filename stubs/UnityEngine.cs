@@ -365,9 +365,9 @@ namespace UnityEngine
 		internal void Play (string boolName)
 		{
 			played = true;
-			Host.messages.RemoveAll (t => t.target == gameObject && t.repeat > 0 && t.whileTrue == boolName);
+			Host.messages.RemoveAll (t => t.target == gameObject && t.repeat > 0 && t.boolName == boolName);
 			foreach (ClipEvent e in events.Where (e => e.boolName == boolName))
-				Host.messages.Add (new Host.Timed { target = gameObject, method = e.method, due = Time.time + e.delay, repeat = e.length, whileTrue = e.length > 0 ? boolName : null });
+				Host.messages.Add (new Host.Timed { target = gameObject, method = e.method, due = Time.time + e.delay, repeat = e.length, boolName = boolName });
 		}
 
 		internal override void Cloned () { parameters = new Dictionary<string, object> (parameters); played = false; }
