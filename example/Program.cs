@@ -14,8 +14,8 @@ public static class Commands
 	public static void Start (string folder)
 	{
 		Application.persistentDataPath = Path.Combine (folder, "save");
-		Application.dataPath = folder + Path.DirectorySeparatorChar;
-		Directory.CreateDirectory (Application.dataPath + "Desktop");
+		Application.dataPath = folder;
+		Directory.CreateDirectory (Path.Combine (folder, "Desktop"));
 		GameScene.Register ();
 		SceneManager.LoadScene (GameScene.Name);
 		Host.Frame ();

@@ -51,6 +51,9 @@ public class BurrowsHandler : MonoBehaviour
 
 	void LateUpdate ()
 	{
+		// Only the burrow the player last entered runs the shared bar.
+		if (diggedBurrow != gameObject)
+			return;
 		if (digHandler.getDigStatus ()) {
 			if (digProgressBar.fillAmount > 0) {
 
@@ -124,12 +127,13 @@ public class BurrowsHandler : MonoBehaviour
 
 	void OnTriggerExit (Collider collisionInfo)
 	{
-		
-		digPanel.alpha = 0;
-		digPanel.interactable = false;
-		digPanel.blocksRaycasts = false;
+		if (collisionInfo.gameObject.CompareTag ("Player")) {
+			digPanel.alpha = 0;
+			digPanel.interactable = false;
+			digPanel.blocksRaycasts = false;
 
-		eatFish = true;
+			eatFish = true;
+		}
 
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class PauseResume : MonoBehaviour {
 
@@ -20,7 +21,7 @@ public class PauseResume : MonoBehaviour {
 
 	/// <summary>
 	/// Freezes scaled time and disables the run, attack and pause buttons, then shows an ad and
-	/// schedules another.
+	/// schedules another 3 s of real time later, unless the game resumes first.
 	/// </summary>
 	public void pauseGame()
     {
@@ -40,7 +41,7 @@ public class PauseResume : MonoBehaviour {
 		joyStick.pause = true;
         GameObject.FindWithTag("radar").GetComponent<RadarNew>().pause();
         SingeltonBase<AdsManager>.Instance.ShowMopubAdOnLevelEnd();
-        Invoke("requestAd", 3);
+        StartCoroutine(requestAd());
     }
 
 	/// <summary>
@@ -62,10 +63,12 @@ public class PauseResume : MonoBehaviour {
 
 		joyStick.pause = false;
         GameObject.FindWithTag("radar").GetComponent<RadarNew>().resume();
+        StopAllCoroutines();
     }
 
-    private void requestAd()
+    private IEnumerator requestAd()
     {
+        yield return new WaitForSecondsRealtime(3);
         SingeltonBase<AdsManager>.Instance.DisplayAd();
     }
 

@@ -260,7 +260,7 @@ public class PlayerController : MonoBehaviour
 	{
 		//Null reference checks
 		if (joyStick == null)
-		if (UserPrefs.accelerometerFactor == 2 && isLevelFinished == false)
+		if (isLevelFinished == false)
 		{
 			joyStick = GameObject.FindWithTag ("Joystick").GetComponent<EasyMobileJoystick> ( );
 		}
@@ -1323,7 +1323,7 @@ public class PlayerController : MonoBehaviour
 						// appears 0.3 units higher.
 						Vector3 bloodEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
 						Instantiate(bloodEffect,attackedAnimal.transform.position,Quaternion.identity);
-						Instantiate(clawEffect,bloodEffectPosition,new Quaternion(0,90,0,0));
+						Instantiate(clawEffect,bloodEffectPosition,Quaternion.Euler(0,90,0));
                         // Type1-tagged animals without a Type1 controller are treated as meat
                         // snatchers.
                         if (attackedAnimal.GetComponent<Type1NPCAnimalController>() != null)
@@ -1340,7 +1340,7 @@ public class PlayerController : MonoBehaviour
 					{
 						Vector3 bloodEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
 						Instantiate(bloodEffect,attackedAnimal.transform.position,Quaternion.identity);
-						Instantiate(clawEffect,bloodEffectPosition,new Quaternion(0,90,0,0));
+						Instantiate(clawEffect,bloodEffectPosition,Quaternion.Euler(0,90,0));
 						attackedAnimal.GetComponent<Type2NPCAnimalController>().getHit(0,0);
 					}
 
@@ -1348,7 +1348,7 @@ public class PlayerController : MonoBehaviour
 					{
 						Vector3 bloodEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
 						Instantiate(bloodEffect,attackedAnimal.transform.position,Quaternion.identity);
-						Instantiate(clawEffect,bloodEffectPosition,new Quaternion(0,90,0,0));
+						Instantiate(clawEffect,bloodEffectPosition,Quaternion.Euler(0,90,0));
 						attackedAnimal.GetComponent<Type3NPCAnimalController>().getHit(0,0);
 					}
 

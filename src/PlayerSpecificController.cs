@@ -45,8 +45,8 @@ public class PlayerSpecificController : MonoBehaviour {
 
     void OnTriggerExit(Collider collisionInfo)
     {
-        // Any collider leaving the zone hides the panel, not only the player.
-        hidePanel();
+        if (collisionInfo.gameObject.CompareTag("Player"))
+            hidePanel();
     }
 
 

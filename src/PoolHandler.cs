@@ -40,6 +40,9 @@ public class PoolHandler : MonoBehaviour {
 
 
 	void LateUpdate(){
+		// Only the pool the player last entered runs the shared bar.
+		if (diggedBurrow != gameObject)
+			return;
 		if (digHandler.getDigStatus ()) {
 			if (digProgressBar.fillAmount > 0) {
 				digProgressBar.fillAmount -= Time.deltaTime * digProgressRate;
@@ -80,10 +83,11 @@ public class PoolHandler : MonoBehaviour {
 	
 	void OnTriggerExit(Collider collisionInfo){
 
-		// Hides the panel for any collider leaving, not only the player.
-		digPanel.alpha = 0;
-		digPanel.interactable = false;
-		digPanel.blocksRaycasts = false;
+		if (collisionInfo.gameObject.CompareTag("Player")) {
+			digPanel.alpha = 0;
+			digPanel.interactable = false;
+			digPanel.blocksRaycasts = false;
+		}
 
 	}
 }

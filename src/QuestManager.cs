@@ -166,9 +166,7 @@ public class QuestManager : MonoBehaviour
 		// Instantiated objects carry a "(Clone)" suffix; removing it turns "Bear(Clone)" into
 		// "Bear".
 		string killedPrey = (index < 0) ? preyName : preyName.Remove (index, remove.Length);
-		// Contains lets a quest entry that merely includes the name match, but the removal loop
-		// below uses exact equality, so such an entry is counted without being removed.
-		if (selectedQuest.Any (s => s.Contains (killedPrey))) {
+		if (selectedQuest.Any (s => s.Equals (killedPrey))) {
 			Constants.currentQuestCount--;
 			setQuestUI (killedPrey);
 			// Only the first matching entry goes, so a quest with the same prey twice needs two

@@ -541,8 +541,10 @@ public class QuestUIListener : MonoBehaviour {
 		lbl_questNumber.GetComponent<Text>().text = "Quest: " + questNumber + " / " + Constants.totalQuests;
 		qdlbl_questNumber.GetComponent<Text>().text = "Quest: " + questNumber + " / " + Constants.totalQuests;
 		
-		// anacondaCount, stickmanCount, iceAgemanCount and evilmanCount are not reset here, so
-		// they keep their values into the next quest.
+		anacondaCount = 0;
+		stickmanCount = 0;
+		iceAgemanCount = 0;
+		evilmanCount = 0;
 		ratCount = 0;
 		hareCount = 0;
 		compsognathusCount = 0;

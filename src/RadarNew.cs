@@ -226,6 +226,8 @@ public class RadarNew : MonoBehaviour
 
 			} else if (gos1 [i].name.Equals ("Velociraptor")) {
 
+				drawBlip (gos1 [i], blipVelociraptor);
+
 			} else if (gos1 [i].name.Equals ("Diplodocus")) {
 
 				drawBlip (gos1 [i], blipDiplodocus);
@@ -366,8 +368,9 @@ public class RadarNew : MonoBehaviour
 		if (searchFlag) {
 			gos4 = GameObject.FindWithTag (tagName);
 		}
-		// No null check, so a missing sleeping place throws in drawBlip.
-		drawBlip (gos4, blipSleepingArea);
+		if (gos4 != null) {
+			drawBlip (gos4, blipSleepingArea);
+		}
 	}
 
 	void DrawBlipMate (string tagName)

@@ -25,7 +25,7 @@ public class ScreenShot : MonoBehaviour {
         byte[] bytes = texture.EncodeToPNG();
         // count gives each capture in a session a new name: testscreen-0, testscreen-1 and so on.
         // It restarts at 0 with each run.
-        File.WriteAllBytes(Application.dataPath + "Desktop/testscreen-" + count + ".png", bytes); count++;
+        File.WriteAllBytes(Application.dataPath + "/Desktop/testscreen-" + count + ".png", bytes); count++;
         // Frees the texture memory that each capture allocated.
         DestroyObject(texture);
     }

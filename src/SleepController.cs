@@ -31,8 +31,8 @@ public class SleepController : MonoBehaviour
 
     void OnTriggerEnter(Collider collisionInfo)
     {
-        // Any collider entering the zone sets CanSleep, not only the player.
-        GameObject.FindGameObjectWithTag("Manager").GetComponent<SleepManager>().CanSleep = true;
+        if (collisionInfo.gameObject.CompareTag("Player"))
+            GameObject.FindGameObjectWithTag("Manager").GetComponent<SleepManager>().CanSleep = true;
     }
 
     void showPanel()
@@ -44,7 +44,8 @@ public class SleepController : MonoBehaviour
 
     void OnTriggerExit(Collider collisionInfo)
     {
-         // Leaving the zone clears CanSleep, and the button then shows the hint instead.
-         GameObject.FindGameObjectWithTag("Manager").GetComponent<SleepManager>().CanSleep = false;
+         // The player leaving the zone clears CanSleep, and the button then shows the hint instead.
+         if (collisionInfo.gameObject.CompareTag("Player"))
+             GameObject.FindGameObjectWithTag("Manager").GetComponent<SleepManager>().CanSleep = false;
     }
 }

@@ -137,9 +137,8 @@ public class SupportController : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		// The joystick is only looked up when accelerometerFactor is 2; followPlayer reads
-		// joyStick every step, so it must exist in that mode.
-		if (joyStick == null && UserPrefs.accelerometerFactor==2){
+		// followPlayer reads joyStick every step, whatever the control setting.
+		if (joyStick == null){
 			joyStick = GameObject.FindGameObjectWithTag("Joystick").GetComponent<EasyMobileJoystick>();
 		}
 
@@ -175,7 +174,7 @@ public class SupportController : MonoBehaviour {
 				// this animal; past that the target is dropped and following resumes.
 				if (Vector3.Distance (player.transform.position, supportTransform.position) < retreatFromAttackRange){
 					if (targetAnimal.CompareTag ("Type1Animal")) {
-						if (!Type1Controller.getDeathStatus ()) {
+						if (Type1Controller != null ? !Type1Controller.getDeathStatus () : !targetAnimal.GetComponent<MeatSnatchAnimalController> ().getDeathStatus ()) {
 							attackEnemy ();
 						} else {
 							setAttackMode (false);
@@ -196,7 +195,9 @@ public class SupportController : MonoBehaviour {
 				} else {
 					setAttackMode (false);
 				}
-			} 
+			} else {
+				setAttackMode (false);
+			}
 		}
 	}
 

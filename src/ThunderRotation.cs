@@ -70,9 +70,7 @@ public class ThunderRotation : MonoBehaviour {
         }
         else
         {
-            // CancelInvoke with no arguments also stops changeRotation. After thunder is switched
-            // off the pose no longer refreshes.
-            CancelInvoke();
+            CancelInvoke("playThunderSound");
             isInvoking = false;
         }
     }

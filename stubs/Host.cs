@@ -120,6 +120,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = FrameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
+			Time.realtimeSinceStartup += FrameStep;
 			StartPending ();
 			fixedTime += Time.deltaTime;
 			while (fixedTime >= Time.fixedDeltaTime - 1e-5f) {
@@ -222,12 +223,16 @@ namespace UnityEngine
 		static void Resume (bool endOfFrame)
 		{
 			foreach (Coroutine c in coroutines.Where (c => c.atEndOfFrame == endOfFrame).ToList ()) {
+				if (c.routine.Current is WaitForSecondsRealtime w && w.due > Time.realtimeSinceStartup)
+					continue;
 				if (c.owner.alive && c.owner.gameObject.activeInHierarchy)
 					Step (c);
 				else if (!c.owner.alive)
 					coroutines.Remove (c);
 			}
 		}
+
+		internal static void StopCoroutines (MonoBehaviour owner) { coroutines.RemoveAll (c => c.owner == owner); }
 
 		internal static void ScheduleDestroy (Object obj, float t) { doomed.Add (new KeyValuePair<Object, float> (obj, Time.time + t)); }
 

@@ -253,12 +253,16 @@ namespace UnityEngine
 
 		public void CancelInvoke () { invokes.Clear (); }
 
+		public void CancelInvoke (string methodName) { invokes.RemoveAll (t => t.method == methodName); }
+
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
 			Coroutine c = new Coroutine { owner = this, routine = routine };
 			Host.Step (c);
 			return c;
 		}
+
+		public void StopAllCoroutines () { Host.StopCoroutines (this); }
 
 		internal override void Cloned () { awoken = started = false; invokes = new List<Host.Timed> (); }
 	}
@@ -272,12 +276,19 @@ namespace UnityEngine
 
 	public class WaitForEndOfFrame { }
 
+	public class WaitForSecondsRealtime
+	{
+		internal float due;
+		public WaitForSecondsRealtime (float seconds) { due = Time.realtimeSinceStartup + seconds; }
+	}
+
 	public static class Time
 	{
 		public static float time;
 		public static float deltaTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
+		public static float realtimeSinceStartup;
 	}
 
 	public static class Debug

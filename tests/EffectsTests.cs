@@ -165,7 +165,7 @@ public class EffectsTests
 		World.Start ();
 		World.Run ("key k", "key k", "wait 0.1");
 		for (int i = 0; i < 2; i++) {
-			byte[] png = File.ReadAllBytes (Application.dataPath + "Desktop/testscreen-" + i + ".png");
+			byte[] png = File.ReadAllBytes (Application.dataPath + "/Desktop/testscreen-" + i + ".png");
 			Assert.Equal (new byte[] { 137, 80, 78, 71 }, png.Take (4));
 			Assert.Equal (new byte[] { 0, 0, 5, 0, 0, 0, 2, 208 }, png.Skip (16).Take (8));
 		}

@@ -226,13 +226,14 @@ public class MenuTests
 		Assert.All (buttons, b => Assert.False (Group (b).interactable || Group (b).blocksRaycasts));
 		Assert.True (World.Get<EasyMobileJoystick> ("Joystick").pause && World.Shown ("radarBG (-1220,-1220)"));
 		Assert.True (World.Logged ("Ads: ShowMopubAdOnLevelEnd"));
+		World.Run ("wait 3");
+		Assert.True (World.Logged ("Ads: DisplayAd"));
 		World.Run ("send PauseMenu resumeGame", "wait 0.1");
 		Assert.Equal (1, Time.timeScale);
 		Assert.All (buttons, b => Assert.True (Group (b).interactable && Group (b).blocksRaycasts));
 		Assert.False (World.Get<EasyMobileJoystick> ("Joystick").pause || World.Shown ("radarBG (-1220,-1220)"));
-		Assert.False (World.Logged ("Ads: DisplayAd"));
-		World.Run ("wait 3");
-		Assert.True (World.Logged ("Ads: DisplayAd"));
+		World.Run ("send PauseMenu pauseGame", "send PauseMenu resumeGame", "wait 3.2");
+		Assert.Equal (1, World.Logs ("Ads: DisplayAd"));
 		World.Run ("send PauseMenu pauseGame", "send btn_Resume resumeGame");
 		Assert.Equal (1, Time.timeScale);
 	}

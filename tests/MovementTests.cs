@@ -12,10 +12,11 @@ public class MovementTests
 	static float Fill (string bar) { return GameObject.Find (bar).GetComponent<Image> ().fillAmount; }
 	static float Music { get { return GameObject.Find ("SoundManager").GetComponent<AudioSource> ().volume; } }
 
-	static void Start (int animal = 0, bool companions = false)
+	static void Start (int animal = 0, bool companions = false, int controls = 2)
 	{
 		World.Start (() => {
 			UserPrefs.playerID = animal;
+			UserPrefs.accelerometerFactor = controls;
 			UserPrefs.supportAnimal1 = UserPrefs.supportAnimal2 = companions;
 			UserPrefs.Save ();
 		});
@@ -89,7 +90,8 @@ public class MovementTests
 	[Fact]
 	public void CompanionsFollowTheirSlotsAndComeBack ()
 	{
-		Start (0, true);
+		// A control setting other than 2 still drives the player and the companions by the stick.
+		Start (0, true, 1);
 		Transform c1 = GameObject.Find ("SupportPlayerWolf1").transform, c2 = GameObject.Find ("SupportPlayerWolf2").transform;
 		World.Run ("stick 0 1", "wait 1");
 		Assert.True (c1.GetComponent<Animator> ().GetBool ("IsLocomotion"));
@@ -111,6 +113,7 @@ public class MovementTests
 	public void DiggingABurrowEndsInCongratulations ()
 	{
 		Start ();
+		UnityEngine.Object.Instantiate (GameObject.Find ("Burrow"), new Vector3 (-60, 0, 0), Quaternion.identity);
 		World.Run ("wait 5");
 		WalkTo (-20, 0);
 		Assert.True (World.Shown ("DigButtonPanel"));
@@ -167,6 +170,7 @@ public class MovementTests
 	public void DrinkingHoldsThePlayerUntilLetGo ()
 	{
 		Start ();
+		UnityEngine.Object.Instantiate (GameObject.Find ("Pool"), new Vector3 (-60, 0, -20), Quaternion.identity);
 		World.Run ("wait 2");
 		WalkTo (-20, -20);
 		Assert.True (World.Shown ("DrinkButtonPanel"));
