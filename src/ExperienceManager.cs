@@ -88,9 +88,9 @@ public class ExperienceManager : MonoBehaviour
             // set the exp to last saved exp
             eventHandler.expGain(currentExpPoints / expNeeded, currentExpLevel);
             
-            Constants.updatedHareSpeed = 2f + (float)currentExpLevel / 20f;
-            Constants.updatedRatSpeed = 1.5f + (float)currentExpLevel / 20f;
-            Constants.updatedSheepSpeed = 1.5f + (float)currentExpLevel / 20f;
+            Constants.updatedHareSpeed = 2f + currentExpLevel / 20f;
+            Constants.updatedRatSpeed = 1.5f + currentExpLevel / 20f;
+            Constants.updatedSheepSpeed = 1.5f + currentExpLevel / 20f;
         }
     }
 
@@ -107,7 +107,7 @@ public class ExperienceManager : MonoBehaviour
         }
         else 
         {
-            GameObject o = (GameObject)Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
+            Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
         }
     }
     public void saveExp(int expPoints)
@@ -127,9 +127,9 @@ public class ExperienceManager : MonoBehaviour
                     UnlockSpecialAnimal(currentExpLevel);
 
                     SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelNumber:: " + currentExpLevel);
-					Constants.updatedRatSpeed = 1.5f + (float)currentExpLevel / 20f;
-					Constants.updatedHareSpeed = 2f + (float)currentExpLevel / 20f;
-					Constants.updatedSheepSpeed = 1.5f + (float)currentExpLevel / 20f;
+					Constants.updatedRatSpeed = 1.5f + currentExpLevel / 20f;
+					Constants.updatedHareSpeed = 2f + currentExpLevel / 20f;
+					Constants.updatedSheepSpeed = 1.5f + currentExpLevel / 20f;
 					checkAnimalUnlock();
                     if (GameObject.FindGameObjectWithTag("QuestPanel").GetComponent<QuestUIListener>().IsQuestDescriptionAlive)
                     {
@@ -138,7 +138,7 @@ public class ExperienceManager : MonoBehaviour
                     }
                     else
                     {
-                        GameObject o = (GameObject)Instantiate(Resources.Load("uGUIMenus/LevelComplete"));
+                        Instantiate(Resources.Load("uGUIMenus/LevelComplete"));
                     }
 					// level up Effect
 					if(SingeltonBase<GameManager>.Instance.GetCurrentGameState()!=GameManager.GameState.RATEUS && SingeltonBase<GameManager>.Instance.GetPreviousGameState()!=GameManager.GameState.RATEUS )
@@ -221,7 +221,7 @@ public class ExperienceManager : MonoBehaviour
         }
         else
         {
-            GameObject o = (GameObject)Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
+            Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
         }
     }
 

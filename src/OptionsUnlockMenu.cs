@@ -288,7 +288,7 @@ public class OptionsUnlockMenu : MonoBehaviour {
         }
         else 
         {
-            GameObject LevelAnimalUnlock = (GameObject)Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
+            Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
            
         }
     }

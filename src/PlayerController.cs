@@ -594,8 +594,7 @@ public class PlayerController : MonoBehaviour
 			powerUpObject.powerUpPosition = other.transform.position;
 			powerUpObject.powerUpRotation = other.transform.rotation;
 			GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().savePowerUpTransform(powerUpObject);
-			GameObject powerUpObj = other.gameObject;
-			Destroy(powerUpObj);
+			Destroy(other.gameObject);
 			//show animal unlock menu if it is not already shown
 			if(GameObject.FindWithTag("LevelAnimalUnlock") == null)
 			{
@@ -607,7 +606,7 @@ public class PlayerController : MonoBehaviour
 				}
 				else
 				{
-					GameObject animalUnlockObject = (GameObject) Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
+					Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
 					GameObject.FindWithTag("lbl_LevelAnimalUnlock").GetComponent<Text>().text = "Attack Power activated.\n Attack damage enhanced.";
 				}
 				
@@ -630,8 +629,7 @@ public class PlayerController : MonoBehaviour
 			powerUpObject.powerUpRotation = other.transform.rotation;
 			GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().savePowerUpTransform(powerUpObject);
 			Instantiate(Resources.Load("Effects/StealthEffect1"),other.transform.position,Quaternion.identity);
-			GameObject powerUpObj = other.gameObject;
-			Destroy(powerUpObj);
+			Destroy(other.gameObject);
 			//show animal unlock menu if it is not already shown
 			if(GameObject.FindWithTag("LevelAnimalUnlock") == null)
 			{
@@ -644,7 +642,7 @@ public class PlayerController : MonoBehaviour
 				}
 				else
 				{
-					GameObject animalUnlockObject = (GameObject) Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
+					Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
 					GameObject.FindWithTag("lbl_LevelAnimalUnlock").GetComponent<Text>().text = "Stealth Power +1.\n Use stealth to silently kill preys.";
 				}
 				

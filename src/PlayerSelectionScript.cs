@@ -94,7 +94,6 @@ public class PlayerSelectionScript : MonoBehaviour
             else
             {
                 highlightCircles[i].gameObject.GetComponent<MeshRenderer>().enabled = false;
-                highlightCircles[i].gameObject.GetComponent<MeshRenderer>().enabled = false;
             }
         }
         // The spotlight keeps the fixed height 11.11 and takes only the x and z of the chosen
@@ -157,7 +156,6 @@ public class PlayerSelectionScript : MonoBehaviour
                             }
                             else
                             {
-                                highlightCircles[i].gameObject.GetComponent<MeshRenderer>().enabled = false;
                                 highlightCircles[i].gameObject.GetComponent<MeshRenderer>().enabled = false;
                             }
                         }

@@ -26,7 +26,7 @@ public class QuestPanelCalloutController : MonoBehaviour
 
     public void showCallout()
     {
-        Invoke("show", 3f); ;
+        Invoke("show", 3f);
     }
 
     void show()

@@ -282,218 +282,218 @@ public class QuestUIListener : MonoBehaviour {
 			qdpanel_2.alpha = 0;
 			ShowDescriptionPanel();
 
-			image_1.sprite = (Sprite)references.GetSprite(deer);
+			image_1.sprite = references.GetSprite(deer);
 			lbl_1.GetComponent<Text>().text = deerCount + " / 1"; 
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(deer);
+			qdimage_1.sprite = references.GetSprite(deer);
 			qdlbl_1.GetComponent<Text>().text = "Kill and Eat a Deer";
 			break;
 		case 1:
-			image_1.sprite = (Sprite)references.GetSprite(wolf);
+			image_1.sprite = references.GetSprite(wolf);
 			lbl_1.GetComponent<Text>().text = wolfCount + " / 1"; 
 			
-			qdimage_1.sprite = (Sprite)references.GetSprite(wolf);
+			qdimage_1.sprite = references.GetSprite(wolf);
 			qdlbl_1.GetComponent<Text>().text = "Fight with a Wolf";
 			break;
 		case 2:
-			image_1.sprite = (Sprite)references.GetSprite(hare);
+			image_1.sprite = references.GetSprite(hare);
 			lbl_1.GetComponent<Text>().text = hareCount + " / 1";
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(hare);
+			qdimage_1.sprite = references.GetSprite(hare);
 			qdlbl_1.GetComponent<Text>().text = "Kill one Hare";
 			break;
 		case 3:
-			image_1.sprite = (Sprite)references.GetSprite(wolf);
+			image_1.sprite = references.GetSprite(wolf);
 			lbl_1.GetComponent<Text>().text = wolfCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(evilman);
+			image_2.sprite = references.GetSprite(evilman);
 			lbl_2.GetComponent<Text>().text = evilmanCount + " / 1";
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(wolf);
+			qdimage_1.sprite = references.GetSprite(wolf);
 			qdlbl_1.GetComponent<Text>().text = "Defeat a Wolf";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(evilman);
+			qdimage_2.sprite = references.GetSprite(evilman);
 			qdlbl_2.GetComponent<Text>().text = "Face the Cyclope"; 
 			break;
 
 		case 4:
-			image_1.sprite = (Sprite)references.GetSprite(buffalo);
+			image_1.sprite = references.GetSprite(buffalo);
 			lbl_1.GetComponent<Text>().text = buffaloCount + " / 1"; 
 			panel_2.alpha = 0;
 			qdpanel_2.alpha = 0;
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(buffalo);
+			qdimage_1.sprite = references.GetSprite(buffalo);
 			qdlbl_1.GetComponent<Text>().text = "kill a Buffalo";
 			break;
 		case 5:
-			image_1.sprite = (Sprite)references.GetSprite(bear);
+			image_1.sprite = references.GetSprite(bear);
 			lbl_1.GetComponent<Text>().text = bearCount + " / 1"; 
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(bear);
+			qdimage_1.sprite = references.GetSprite(bear);
 			qdlbl_1.GetComponent<Text>().text = "Kill one bear";
 			break;
 		case 6:
-			image_1.sprite = (Sprite)references.GetSprite(bear);
+			image_1.sprite = references.GetSprite(bear);
 			lbl_1.GetComponent<Text>().text = bearCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(deer);
+			image_2.sprite = references.GetSprite(deer);
 			lbl_2.GetComponent<Text>().text = deerCount + " / 1";
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(bear);
+			qdimage_1.sprite = references.GetSprite(bear);
 			qdlbl_1.GetComponent<Text>().text = "Hunt a Bear";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(deer);
+			qdimage_2.sprite = references.GetSprite(deer);
 			qdlbl_2.GetComponent<Text>().text = "Kill a Deer";
 			break;
 		case 7:
-			image_1.sprite = (Sprite)references.GetSprite(stag);
+			image_1.sprite = references.GetSprite(stag);
 			lbl_1.GetComponent<Text>().text = stagCount + " / 1"; 
 			panel_2.alpha = 0;
 			qdpanel_2.alpha = 0;
-			qdimage_1.sprite = (Sprite)references.GetSprite(stag);
+			qdimage_1.sprite = references.GetSprite(stag);
 			qdlbl_1.GetComponent<Text>().text = "Kill one Stag";
 			break;
 		case 8:
-			image_1.sprite = (Sprite)references.GetSprite(iceAgeman);
+			image_1.sprite = references.GetSprite(iceAgeman);
 			lbl_1.GetComponent<Text>().text = iceAgemanCount + " / 1"; 
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(iceAgeman);
+			qdimage_1.sprite = references.GetSprite(iceAgeman);
 			qdlbl_1.GetComponent<Text>().text = "Kill a IceAge Man";
 			break;
 		case 9:
-			image_1.sprite = (Sprite)references.GetSprite(elephant);
+			image_1.sprite = references.GetSprite(elephant);
 			lbl_1.GetComponent<Text>().text = elephantCount + " / 1"; 
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(elephant);
+			qdimage_1.sprite = references.GetSprite(elephant);
 			qdlbl_1.GetComponent<Text>().text = "Find and kill a Elephant";
 			break;
 		case 10:
-			image_1.sprite = (Sprite)references.GetSprite(fox);
+			image_1.sprite = references.GetSprite(fox);
 			lbl_1.GetComponent<Text>().text = foxCount + " / 1"; 
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(fox);
+			qdimage_1.sprite = references.GetSprite(fox);
 			qdlbl_1.GetComponent<Text>().text = "Kill a Fox";
 			break;
 		case 11:
-			image_1.sprite = (Sprite)references.GetSprite(stickman);
+			image_1.sprite = references.GetSprite(stickman);
 			lbl_1.GetComponent<Text>().text = stickmanCount + " / 1"; 
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(stickman);
+			qdimage_1.sprite = references.GetSprite(stickman);
 			qdlbl_1.GetComponent<Text>().text = "Kill one Stickman";
 			break;
 		case 12:
-			image_1.sprite = (Sprite)references.GetSprite(bear);
+			image_1.sprite = references.GetSprite(bear);
 			lbl_1.GetComponent<Text>().text = bearCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(iceAgeman);
+			image_2.sprite = references.GetSprite(iceAgeman);
 			lbl_2.GetComponent<Text>().text = iceAgemanCount + " / 1";
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(bear);
+			qdimage_1.sprite = references.GetSprite(bear);
 			qdlbl_1.GetComponent<Text>().text = "Fight with a Bear";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(iceAgeman);
+			qdimage_2.sprite = references.GetSprite(iceAgeman);
 			qdlbl_2.GetComponent<Text>().text = "Kill a IceAge Man";
 			break;
 		case 13:
-			image_1.sprite = (Sprite)references.GetSprite(stag);
+			image_1.sprite = references.GetSprite(stag);
 			lbl_1.GetComponent<Text>().text = stagCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(evilman);
+			image_2.sprite = references.GetSprite(evilman);
 			lbl_2.GetComponent<Text>().text = evilmanCount + " / 1";
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(stag);
+			qdimage_1.sprite = references.GetSprite(stag);
 			qdlbl_1.GetComponent<Text>().text = "Hunt a Stag";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(evilman);
+			qdimage_2.sprite = references.GetSprite(evilman);
 			qdlbl_2.GetComponent<Text>().text = "Kill a Cyclope"; 
 			break;
 		case 14:
-			image_1.sprite = (Sprite)references.GetSprite(rhino);
+			image_1.sprite = references.GetSprite(rhino);
 			lbl_1.GetComponent<Text>().text = rhinoCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(deer);
+			image_2.sprite = references.GetSprite(deer);
 			lbl_2.GetComponent<Text>().text = deerCount + " / 1";
 
-			qdimage_1.sprite = (Sprite)references.GetSprite(rhino);
+			qdimage_1.sprite = references.GetSprite(rhino);
 			qdlbl_1.GetComponent<Text>().text = "Hunt a Rhino"; 
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(deer);
+			qdimage_2.sprite = references.GetSprite(deer);
 			qdlbl_2.GetComponent<Text>().text = "Kill a Deer";
 			break;
 		case 15:
 			// From here on, slot 1 is made visible again explicitly as well as slot 2.
 			panel_1.alpha = 1;
-			image_1.sprite = (Sprite)references.GetSprite(sabertooth);
+			image_1.sprite = references.GetSprite(sabertooth);
 			lbl_1.GetComponent<Text>().text = sabertoothCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(stickman);
+			image_2.sprite = references.GetSprite(stickman);
 			lbl_2.GetComponent<Text>().text = stickmanCount + " / 1";
 
 			qdpanel_1.alpha = 1;
-			qdimage_1.sprite = (Sprite)references.GetSprite(sabertooth);
+			qdimage_1.sprite = references.GetSprite(sabertooth);
 			qdlbl_1.GetComponent<Text>().text = "Defeat a Sabertooth"; 
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(stickman);
+			qdimage_2.sprite = references.GetSprite(stickman);
 			qdlbl_2.GetComponent<Text>().text = "Fight a Stickman"; 
 			break;
 		case 16:
 			panel_1.alpha = 1;
-			image_1.sprite = (Sprite)references.GetSprite(rhino);
+			image_1.sprite = references.GetSprite(rhino);
 			lbl_1.GetComponent<Text>().text = rhinoCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(fox);
+			image_2.sprite = references.GetSprite(fox);
 			lbl_2.GetComponent<Text>().text = foxCount + " / 1";
 
 			qdpanel_1.alpha = 1;
-			qdimage_1.sprite = (Sprite)references.GetSprite(rhino);
+			qdimage_1.sprite = references.GetSprite(rhino);
 			qdlbl_1.GetComponent<Text>().text = "Kill an Rhino";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(fox);
+			qdimage_2.sprite = references.GetSprite(fox);
 			qdlbl_2.GetComponent<Text>().text = "Hunt a Fox"; 
 			break;
 		case 17:
 			panel_1.alpha = 1;
-			image_1.sprite = (Sprite)references.GetSprite(iceAgeman);
+			image_1.sprite = references.GetSprite(iceAgeman);
 			lbl_1.GetComponent<Text>().text = iceAgemanCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(hare);
+			image_2.sprite = references.GetSprite(hare);
 			lbl_2.GetComponent<Text>().text = hareCount + " / 1";
 
 			qdpanel_1.alpha = 1;
-			qdimage_1.sprite = (Sprite)references.GetSprite(iceAgeman);
+			qdimage_1.sprite = references.GetSprite(iceAgeman);
 			qdlbl_1.GetComponent<Text>().text = "Kill a iceAgeman";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(hare);
+			qdimage_2.sprite = references.GetSprite(hare);
 			qdlbl_2.GetComponent<Text>().text = "Eat one Hare"; 
 			break;
 		case 18:
 			panel_1.alpha = 1;
-			image_1.sprite = (Sprite)references.GetSprite(stag);
+			image_1.sprite = references.GetSprite(stag);
 			lbl_1.GetComponent<Text>().text = stagCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(bear);
+			image_2.sprite = references.GetSprite(bear);
 			lbl_2.GetComponent<Text>().text = bearCount + " / 1";
 	
 			qdpanel_1.alpha = 1;
-			qdimage_1.sprite = (Sprite)references.GetSprite(stag);
+			qdimage_1.sprite = references.GetSprite(stag);
 			qdlbl_1.GetComponent<Text>().text = "Kill a Stag";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(bear);
+			qdimage_2.sprite = references.GetSprite(bear);
 			qdlbl_2.GetComponent<Text>().text = "Hunt a Bear"; 
 			break;
 		case 19:
 			panel_1.alpha = 1;
-			image_1.sprite = (Sprite)references.GetSprite(elephant);
+			image_1.sprite = references.GetSprite(elephant);
 			lbl_1.GetComponent<Text>().text = elephantCount + " / 1"; 
 			panel_2.alpha = 1;
-			image_2.sprite = (Sprite)references.GetSprite(buffalo);
+			image_2.sprite = references.GetSprite(buffalo);
 			lbl_2.GetComponent<Text>().text = buffaloCount + " / 1";
 
 			qdpanel_1.alpha = 1;
-			qdimage_1.sprite = (Sprite)references.GetSprite(elephant);
+			qdimage_1.sprite = references.GetSprite(elephant);
 			qdlbl_1.GetComponent<Text>().text = "Fight with a Elephant";
 			qdpanel_2.alpha = 1;
-			qdimage_2.sprite = (Sprite)references.GetSprite(buffalo);
+			qdimage_2.sprite = references.GetSprite(buffalo);
 			qdlbl_2.GetComponent<Text>().text = "Hunt a buffalo"; 
 			break;
 

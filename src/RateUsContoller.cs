@@ -23,10 +23,9 @@ public class RateUsContoller : MonoBehaviour {
 
 	public void BtnOnClick()
 	{
-		string s = (name);
 		// A name like "Star4" fills Image1 to Image4. A non-digit last character gives -1, so
 		// neither loop runs.
-		int countOfStarsToFill = (int)(Char.GetNumericValue(s[s.Length - 1]));
+		int countOfStarsToFill = (int)Char.GetNumericValue(name[name.Length - 1]);
 
 		for (int i = 1; i <= countOfStarsToFill; i++) {
 						string uiObject = "Image" + i.ToString();
