@@ -23,19 +23,19 @@ public class DrinkHandler : MonoBehaviour
 		
 	public void OnDrinkUp ()
 	{
-		// Release acts only after a press or setDigStatus(true).
+		// Release acts only after a press or setDrinkStatus(true).
 		if (isPlayerDrink) {
 			GameObject.FindWithTag ("Player").GetComponent<PlayerController> ().setDrinkStatus (false);			
 			isPlayerDrink = false;
 		}
 	}
 
-	public bool getDigStatus ()
+	public bool getDrinkStatus ()
 	{
 		return isPlayerDrink;
 	}
 
-	public void setDigStatus (bool drinkStatus)
+	public void setDrinkStatus (bool drinkStatus)
 	{
 		isPlayerDrink = drinkStatus;
 	}

@@ -314,12 +314,12 @@ public class GameManager : SingeltonBase<GameManager>
 	}
     public void AddTime(float time)
     {
-        GameObject player = GameObject.FindWithTag("Thumb");
-        player.SendMessage("AddTime", time, SendMessageOptions.RequireReceiver);
+        GameObject thumb = GameObject.FindWithTag("Thumb");
+        thumb.SendMessage("AddTime", time, SendMessageOptions.RequireReceiver);
     }
     public void ShowTime(int price)
     {
-        GameObject player = GameObject.FindWithTag("TimerText");
-        player.SendMessage("ScaledTimerText", price, SendMessageOptions.RequireReceiver); 
+        GameObject timerText = GameObject.FindWithTag("TimerText");
+        timerText.SendMessage("ScaledTimerText", price, SendMessageOptions.RequireReceiver); 
     }
 }

@@ -1319,9 +1319,9 @@ public class PlayerController : MonoBehaviour
 					{
 						// The blood effect appears at the prey's position, and the claw effect
 						// appears 0.3 units higher.
-						Vector3 bloodEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
+						Vector3 clawEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
 						Instantiate(bloodEffect,attackedAnimal.transform.position,Quaternion.identity);
-						Instantiate(clawEffect,bloodEffectPosition,Quaternion.Euler(0,90,0));
+						Instantiate(clawEffect,clawEffectPosition,Quaternion.Euler(0,90,0));
                         // Type1-tagged animals without a Type1 controller are treated as meat
                         // snatchers.
                         if (attackedAnimal.GetComponent<Type1NPCAnimalController>() != null)
@@ -1336,17 +1336,17 @@ public class PlayerController : MonoBehaviour
 
 					if(attackedAnimal.CompareTag("Type2Animal"))
 					{
-						Vector3 bloodEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
+						Vector3 clawEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
 						Instantiate(bloodEffect,attackedAnimal.transform.position,Quaternion.identity);
-						Instantiate(clawEffect,bloodEffectPosition,Quaternion.Euler(0,90,0));
+						Instantiate(clawEffect,clawEffectPosition,Quaternion.Euler(0,90,0));
 						attackedAnimal.GetComponent<Type2NPCAnimalController>().getHit(0,0);
 					}
 
 					if(attackedAnimal.CompareTag("Type3Animal"))
 					{
-						Vector3 bloodEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
+						Vector3 clawEffectPosition = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y + 0.3f,attackedAnimal.transform.position.z);
 						Instantiate(bloodEffect,attackedAnimal.transform.position,Quaternion.identity);
-						Instantiate(clawEffect,bloodEffectPosition,Quaternion.Euler(0,90,0));
+						Instantiate(clawEffect,clawEffectPosition,Quaternion.Euler(0,90,0));
 						attackedAnimal.GetComponent<Type3NPCAnimalController>().getHit(0,0);
 					}
 

@@ -7,33 +7,33 @@ using UnityEngine.UI;
 /// </summary>
 public class PoolHandler : MonoBehaviour {
 
-	private DrinkHandler digHandler;
-	private static GameObject diggedBurrow;
+	private DrinkHandler drinkHandler;
+	private static GameObject enteredPool;
 	public GameObject digBtn;
-	private Image digProgressBar;
-	private CanvasGroup digPanel;
+	private Image drinkProgressBar;
+	private CanvasGroup drinkPanel;
 	/// <summary>
 	/// Static, so the cooldown started by any pool blocks every pool until it expires.
 	/// </summary>
 	private static float timeStamp;
-	private static float digInterval;
-	private float digProgressRate;
+	private static float drinkInterval;
+	private float drinkProgressRate;
 
 	// Use this for initialization
 	void Start () {
 
-		digHandler = GameObject.FindWithTag ("Manager").GetComponent <DrinkHandler> ();
+		drinkHandler = GameObject.FindWithTag ("Manager").GetComponent <DrinkHandler> ();
 
-		digProgressBar = GameObject.FindWithTag ("DrinkProgressBar").GetComponent <Image> ();
-		digPanel = GameObject.FindWithTag ("DrinkButtonPanel").GetComponent <CanvasGroup> ();
+		drinkProgressBar = GameObject.FindWithTag ("DrinkProgressBar").GetComponent <Image> ();
+		drinkPanel = GameObject.FindWithTag ("DrinkButtonPanel").GetComponent <CanvasGroup> ();
 
 		timeStamp = Time.time;
-		digPanel.alpha = 0;
-		digPanel.interactable = false;
-		digPanel.blocksRaycasts = false;
-		digInterval = 10;
+		drinkPanel.alpha = 0;
+		drinkPanel.interactable = false;
+		drinkPanel.blocksRaycasts = false;
+		drinkInterval = 10;
 		// At 0.0135 per second a full bar takes about 74 seconds to drain to zero.
-		digProgressRate = 0.0135f;
+		drinkProgressRate = 0.0135f;
 
 	
 	}
@@ -41,13 +41,13 @@ public class PoolHandler : MonoBehaviour {
 
 	void LateUpdate(){
 		// Only the pool the player last entered runs the shared bar.
-		if (diggedBurrow != gameObject)
+		if (enteredPool != gameObject)
 			return;
-		if (digHandler.getDigStatus ()) {
-			if (digProgressBar.fillAmount > 0) {
-				digProgressBar.fillAmount -= Time.deltaTime * digProgressRate;
-			} else if (digProgressBar.fillAmount <= 0) {
-				digPanel.interactable = false;
+		if (drinkHandler.getDrinkStatus ()) {
+			if (drinkProgressBar.fillAmount > 0) {
+				drinkProgressBar.fillAmount -= Time.deltaTime * drinkProgressRate;
+			} else if (drinkProgressBar.fillAmount <= 0) {
+				drinkPanel.interactable = false;
 				// Restarting the stamp each frame while the bar is empty means the 10 second
 				// cooldown counts from when drinking stops, not when the bar first hit zero.
 				timeStamp = Time.time;
@@ -56,8 +56,8 @@ public class PoolHandler : MonoBehaviour {
 		} else {
 			// A bar left partly drained by an interrupted drink is refilled, but an empty bar
 			// stays empty.
-			if(digProgressBar.fillAmount < 1 && digProgressBar.fillAmount > 0){
-				digProgressBar.fillAmount =1;
+			if(drinkProgressBar.fillAmount < 1 && drinkProgressBar.fillAmount > 0){
+				drinkProgressBar.fillAmount =1;
 			}
 		}
 
@@ -67,12 +67,12 @@ public class PoolHandler : MonoBehaviour {
 	void OnTriggerEnter(Collider collisionInfo){
 		if (collisionInfo.gameObject.CompareTag("Player")) {
 			// Entering before the cooldown ends does nothing, so the panel stays hidden.
-			if(Time.time > timeStamp + digInterval ){
-				diggedBurrow = this.gameObject;
-				digPanel.alpha = 1;
-	    		digPanel.interactable = true;
-				digPanel.blocksRaycasts = true;
-				digProgressBar.fillAmount = 1;
+			if(Time.time > timeStamp + drinkInterval ){
+				enteredPool = this.gameObject;
+				drinkPanel.alpha = 1;
+	    		drinkPanel.interactable = true;
+				drinkPanel.blocksRaycasts = true;
+				drinkProgressBar.fillAmount = 1;
 				Constants.isDiggingDone = true;
 			}
 		
@@ -84,9 +84,9 @@ public class PoolHandler : MonoBehaviour {
 	void OnTriggerExit(Collider collisionInfo){
 
 		if (collisionInfo.gameObject.CompareTag("Player")) {
-			digPanel.alpha = 0;
-			digPanel.interactable = false;
-			digPanel.blocksRaycasts = false;
+			drinkPanel.alpha = 0;
+			drinkPanel.interactable = false;
+			drinkPanel.blocksRaycasts = false;
 		}
 
 	}

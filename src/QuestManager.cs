@@ -160,7 +160,7 @@ public class QuestManager : MonoBehaviour
 	public void updateQuest (string preyName)
 	{
 
-		QuestUIListener questManager = GameObject.FindWithTag ("QuestPanel").GetComponent <QuestUIListener> ();
+		QuestUIListener questUI = GameObject.FindWithTag ("QuestPanel").GetComponent <QuestUIListener> ();
 		string remove = "(Clone)";
 		int index = preyName.IndexOf (remove);
 		// Instantiated objects carry a "(Clone)" suffix; removing it turns "Bear(Clone)" into
@@ -191,8 +191,8 @@ public class QuestManager : MonoBehaviour
 			// XP is computed before the increment: finishing quest 0 gives 20, quest 19 gives 400.
 			int xp = 20 * (ExperienceManager.currentQuest + 1);
 			ExperienceManager.currentQuest++;
-			questManager.ShowDescriptionPanel ();
-			questManager.SendMessage ("BlinkQuestPanel");
+			questUI.ShowDescriptionPanel ();
+			questUI.SendMessage ("BlinkQuestPanel");
 			// After the increment this always holds; the event number is the new index plus one.
 			if (ExperienceManager.currentQuest > 0) {
 				GAManager.Instance.LogDesignEvent ("Tutorial::Quest" + ((ExperienceManager.currentQuest) + 1) + "::Complete");
@@ -208,8 +208,8 @@ public class QuestManager : MonoBehaviour
 			GetComponent <ExperienceManager> ().saveQuest ();
 			GetComponent <ExperienceManager> ().loadQuest ();
 			setQuestCount ();
-			questManager.setCountsToDefaults ();
-			questManager.setUIComponents ();
+			questUI.setCountsToDefaults ();
+			questUI.setUIComponents ();
 
 			// XP is saved last, after the next quest is loaded and the UI reset.
 			GetComponent <ExperienceManager> ().saveExp (xp);
@@ -251,10 +251,10 @@ public class QuestManager : MonoBehaviour
 	{
 		//Destroy cages on level up to 11
 		if(ExperienceManager.currentQuest == 11) {
-			GameObject[] deadAnimalArr = GameObject.FindGameObjectsWithTag("Cage");
-			if(deadAnimalArr.Length > 0){
-				foreach(GameObject deadAnimalObj in deadAnimalArr){
-					Destroy (deadAnimalObj);
+			GameObject[] cageArr = GameObject.FindGameObjectsWithTag("Cage");
+			if(cageArr.Length > 0){
+				foreach(GameObject cageObj in cageArr){
+					Destroy (cageObj);
 				}
 			}
 		}
@@ -295,12 +295,12 @@ public class QuestManager : MonoBehaviour
 		ExperienceManager.currentQuest = 0;
 		UserPrefs.questIterations++;
 	
-		QuestUIListener questManager = GameObject.FindWithTag ("QuestPanel").GetComponent <QuestUIListener> ();
+		QuestUIListener questUI = GameObject.FindWithTag ("QuestPanel").GetComponent <QuestUIListener> ();
 		GetComponent <ExperienceManager> ().saveQuest ();
 		GetComponent <ExperienceManager> ().loadQuest ();
 		setQuestCount ();
-		questManager.setCountsToDefaults ();
-		questManager.setUIComponents ();
+		questUI.setCountsToDefaults ();
+		questUI.setUIComponents ();
 		UserPrefs.Save ();
 	}
 

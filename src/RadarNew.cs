@@ -80,11 +80,11 @@ public class RadarNew : MonoBehaviour
 	private float playerFOVBlipPosY;
 	private float playerFOVBlipSize;
 
-	private GameObject[] gos1;
-	private GameObject[] gos2;
-	private GameObject[] gos3;
-	private GameObject gos4;
-	private GameObject gos5;
+	private GameObject[] type1Animals;
+	private GameObject[] type2Animals;
+	private GameObject[] type3Animals;
+	private GameObject sleepingPlace;
+	private GameObject mate;
 
 	private bool searchFlag;
 
@@ -183,70 +183,70 @@ public class RadarNew : MonoBehaviour
 		
 			// Renaming the objects in place removes "(Clone)" for every other script that reads
 			// their names.
-			gos1 = GameObject.FindGameObjectsWithTag (tagName);
-			for (int i = 0; i < gos1.Length; i++) {
-				index = gos1 [i].name.IndexOf (removeString);
+			type1Animals = GameObject.FindGameObjectsWithTag (tagName);
+			for (int i = 0; i < type1Animals.Length; i++) {
+				index = type1Animals [i].name.IndexOf (removeString);
 			
-				gos1 [i].name = (index < 0) ? gos1 [i].name : gos1 [i].name.Remove (index, removeString.Length);
+				type1Animals [i].name = (index < 0) ? type1Animals [i].name : type1Animals [i].name.Remove (index, removeString.Length);
 			}
 		}
-		// Runs every OnGUI call, so the first search must have filled gos1 or this throws.
-		for (int i = 0; i < gos1.Length; i++) {
-			if (gos1 [i].name.Equals ("Lion")) {
+		// Runs every OnGUI call, so the first search must have filled type1Animals or this throws.
+		for (int i = 0; i < type1Animals.Length; i++) {
+			if (type1Animals [i].name.Equals ("Lion")) {
 
-				drawBlip (gos1 [i], blipLion);
+				drawBlip (type1Animals [i], blipLion);
 
-			} else if (gos1 [i].name.Equals ("Cyclop")) {
+			} else if (type1Animals [i].name.Equals ("Cyclop")) {
 
-				drawBlip (gos1 [i], blipCyclop);
+				drawBlip (type1Animals [i], blipCyclop);
 
-			} else if (gos1 [i].name.Equals ("Skeleton")) {
+			} else if (type1Animals [i].name.Equals ("Skeleton")) {
 
-				drawBlip (gos1 [i], blipSkeleton);
+				drawBlip (type1Animals [i], blipSkeleton);
 
-			} else if (gos1 [i].name.Equals ("Bear")) {
+			} else if (type1Animals [i].name.Equals ("Bear")) {
 
-				drawBlip (gos1 [i], blipBear);
+				drawBlip (type1Animals [i], blipBear);
 
-			} else if (gos1 [i].name.Equals ("Buffalo")) {
+			} else if (type1Animals [i].name.Equals ("Buffalo")) {
 
-				drawBlip (gos1 [i], blipBuffalo);
+				drawBlip (type1Animals [i], blipBuffalo);
 
-			} else if (gos1 [i].name.Equals ("Zebra")) {
+			} else if (type1Animals [i].name.Equals ("Zebra")) {
 
-				drawBlip (gos1 [i], blipZebra);
+				drawBlip (type1Animals [i], blipZebra);
 
-			} else if (gos1 [i].name.Equals ("Elephant")) {
+			} else if (type1Animals [i].name.Equals ("Elephant")) {
 
-				drawBlip (gos1 [i], blipElephant);
+				drawBlip (type1Animals [i], blipElephant);
 
-			} else if (gos1 [i].name.Equals ("Rhino")) {
+			} else if (type1Animals [i].name.Equals ("Rhino")) {
 
-				drawBlip (gos1 [i], blipRhino);
+				drawBlip (type1Animals [i], blipRhino);
 
-			} else if (gos1 [i].name.Equals ("Velociraptor")) {
+			} else if (type1Animals [i].name.Equals ("Velociraptor")) {
 
-				drawBlip (gos1 [i], blipVelociraptor);
+				drawBlip (type1Animals [i], blipVelociraptor);
 
-			} else if (gos1 [i].name.Equals ("Diplodocus")) {
+			} else if (type1Animals [i].name.Equals ("Diplodocus")) {
 
-				drawBlip (gos1 [i], blipDiplodocus);
+				drawBlip (type1Animals [i], blipDiplodocus);
 
-			} else if (gos1 [i].name.Equals ("Compsognathus")) {
+			} else if (type1Animals [i].name.Equals ("Compsognathus")) {
 
-				drawBlip (gos1 [i], blipCompsognathus);
+				drawBlip (type1Animals [i], blipCompsognathus);
 
-			} else if (gos1 [i].name.Equals ("Parasaurolophus")) {
+			} else if (type1Animals [i].name.Equals ("Parasaurolophus")) {
 
-				drawBlip (gos1 [i], blipParasaurolophus);
+				drawBlip (type1Animals [i], blipParasaurolophus);
 
-			} else if (gos1 [i].name.Equals ("Stegosaurus")) {
+			} else if (type1Animals [i].name.Equals ("Stegosaurus")) {
 
-				drawBlip (gos1 [i], blipStegosaurus);
+				drawBlip (type1Animals [i], blipStegosaurus);
 
-			} else if (gos1 [i].name.Equals ("Sabertooth")) {
+			} else if (type1Animals [i].name.Equals ("Sabertooth")) {
 
-				drawBlip (gos1 [i], blipSabertooth);
+				drawBlip (type1Animals [i], blipSabertooth);
 
 			}
 		}
@@ -259,46 +259,46 @@ public class RadarNew : MonoBehaviour
 
 		//Find all objects with given tag (Which is a GameObject array)
 		if (searchFlag) {
-			gos2 = GameObject.FindGameObjectsWithTag (tagName);
-			for (int i = 0; i < gos2.Length; i++) {
-				index = gos2 [i].name.IndexOf (removeString);
+			type2Animals = GameObject.FindGameObjectsWithTag (tagName);
+			for (int i = 0; i < type2Animals.Length; i++) {
+				index = type2Animals [i].name.IndexOf (removeString);
 			
-				gos2 [i].name = (index < 0) ? gos2 [i].name : gos2 [i].name.Remove (index, removeString.Length);
+				type2Animals [i].name = (index < 0) ? type2Animals [i].name : type2Animals [i].name.Remove (index, removeString.Length);
 			}
 		}
-		for (int i = 0; i < gos2.Length; i++) {
-			if(gos2[i].name.Equals("Fox")){
+		for (int i = 0; i < type2Animals.Length; i++) {
+			if(type2Animals[i].name.Equals("Fox")){
 				
-				drawBlip (gos2 [i], blipFox);
+				drawBlip (type2Animals [i], blipFox);
 				
-			}else if(gos2[i].name.Equals("Anaconda")){
+			}else if(type2Animals[i].name.Equals("Anaconda")){
 				
-				drawBlip (gos2[i], blipSnake);
+				drawBlip (type2Animals[i], blipSnake);
 				
 			}
-			else if(gos2[i].name.Equals("Civilian02_StickAttack")){
+			else if(type2Animals[i].name.Equals("Civilian02_StickAttack")){
 				
-				drawBlip (gos2[i], blipCivilian02_StickAttack);
+				drawBlip (type2Animals[i], blipCivilian02_StickAttack);
 				
-			}else if(gos2[i].name.Equals("WildCat")){
+			}else if(type2Animals[i].name.Equals("WildCat")){
 				
-				drawBlip (gos2[i], blipCat);
+				drawBlip (type2Animals[i], blipCat);
 				
-			}else if(gos2[i].name.Equals("Wolf")){
+			}else if(type2Animals[i].name.Equals("Wolf")){
 				
-				drawBlip (gos2[i], blipWolf);
+				drawBlip (type2Animals[i], blipWolf);
 				
-			}else if(gos2[i].name.Equals("Deer")){
+			}else if(type2Animals[i].name.Equals("Deer")){
 				
-				drawBlip (gos2[i], blipDeer);
+				drawBlip (type2Animals[i], blipDeer);
 				
-			}else if(gos2[i].name.Equals("Stag")){
+			}else if(type2Animals[i].name.Equals("Stag")){
 				
-				drawBlip (gos2[i], blipStag);
+				drawBlip (type2Animals[i], blipStag);
 				
-			}else if(gos2[i].name.Equals("Goat")){
+			}else if(type2Animals[i].name.Equals("Goat")){
 				
-				drawBlip (gos2[i], blipGoat);
+				drawBlip (type2Animals[i], blipGoat);
 				
 			}
 		}
@@ -309,53 +309,53 @@ public class RadarNew : MonoBehaviour
 	{
 		//Find all objects with given tag (Which is a GameObject array)
 		if (searchFlag) {
-			gos3 = GameObject.FindGameObjectsWithTag (tagName);
-			for (int i = 0; i < gos3.Length; i++) {
-				index = gos3 [i].name.IndexOf (removeString);
+			type3Animals = GameObject.FindGameObjectsWithTag (tagName);
+			for (int i = 0; i < type3Animals.Length; i++) {
+				index = type3Animals [i].name.IndexOf (removeString);
 			
-				gos3 [i].name = (index < 0) ? gos3 [i].name : gos3 [i].name.Remove (index, removeString.Length);
+				type3Animals [i].name = (index < 0) ? type3Animals [i].name : type3Animals [i].name.Remove (index, removeString.Length);
 			}
 		}
-		for (int i = 0; i < gos3.Length; i++) {
-			if (gos3 [i].name.Equals ("Wolf")) {
+		for (int i = 0; i < type3Animals.Length; i++) {
+			if (type3Animals [i].name.Equals ("Wolf")) {
 
-				drawBlip (gos3 [i], blipWolf);
+				drawBlip (type3Animals [i], blipWolf);
 
-			} else if (gos3 [i].name.Equals ("Bear")) {
+			} else if (type3Animals [i].name.Equals ("Bear")) {
 
-				drawBlip (gos3 [i], blipBear);
+				drawBlip (type3Animals [i], blipBear);
 
-			} else if (gos3 [i].name.Equals ("IceAgeMan")) {
+			} else if (type3Animals [i].name.Equals ("IceAgeMan")) {
 
-				drawBlip (gos3 [i], blipIceAgeMan);
+				drawBlip (type3Animals [i], blipIceAgeMan);
 
-			} else if (gos3 [i].name.Equals ("Lion")) {
+			} else if (type3Animals [i].name.Equals ("Lion")) {
 
-				drawBlip (gos3 [i], blipLion);
+				drawBlip (type3Animals [i], blipLion);
 
-			} else if (gos3 [i].name.Equals ("Zebra")) {
+			} else if (type3Animals [i].name.Equals ("Zebra")) {
 
-				drawBlip (gos3 [i], blipZebra);
+				drawBlip (type3Animals [i], blipZebra);
 
-			} else if (gos3 [i].name.Equals ("Buffalo")) {
+			} else if (type3Animals [i].name.Equals ("Buffalo")) {
 
-				drawBlip (gos3 [i], blipBuffalo);
+				drawBlip (type3Animals [i], blipBuffalo);
 
-			} else if (gos3 [i].name.Equals ("Stag")) {
+			} else if (type3Animals [i].name.Equals ("Stag")) {
 
-				drawBlip (gos3 [i], blipStag);
+				drawBlip (type3Animals [i], blipStag);
 
-			} else if (gos3 [i].name.Equals ("Sheep")) {
+			} else if (type3Animals [i].name.Equals ("Sheep")) {
 
-				drawBlip (gos3 [i], blipSheep);
+				drawBlip (type3Animals [i], blipSheep);
 
-			} else if (gos3 [i].name.Equals ("Hare")) {
+			} else if (type3Animals [i].name.Equals ("Hare")) {
 
-				drawBlip (gos3 [i], blipHare);
+				drawBlip (type3Animals [i], blipHare);
 
-			} else if (gos3 [i].name.Equals ("Deer")) {
+			} else if (type3Animals [i].name.Equals ("Deer")) {
 
-				drawBlip (gos3 [i], blipDeer);
+				drawBlip (type3Animals [i], blipDeer);
 				
 			}
 		}
@@ -366,25 +366,25 @@ public class RadarNew : MonoBehaviour
 	{		
 		
 		if (searchFlag) {
-			gos4 = GameObject.FindWithTag (tagName);
+			sleepingPlace = GameObject.FindWithTag (tagName);
 		}
-		if (gos4 != null) {
-			drawBlip (gos4, blipSleepingArea);
+		if (sleepingPlace != null) {
+			drawBlip (sleepingPlace, blipSleepingArea);
 		}
 	}
 
 	void DrawBlipMate (string tagName)
 	{
 		if (searchFlag) {
-			gos5 = GameObject.FindWithTag (tagName);
+			mate = GameObject.FindWithTag (tagName);
 			// Returning skips the stale cached object, which may be a mate destroyed since.
-			if (!gos5) {
+			if (!mate) {
 				return;
 			}
 		}
 		
-		if (gos5 != null) {
-			drawBlip (gos5, blipMate);
+		if (mate != null) {
+			drawBlip (mate, blipMate);
 		}
 	}
 

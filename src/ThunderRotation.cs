@@ -57,9 +57,9 @@ public class ThunderRotation : MonoBehaviour {
 
     }
 
-    public void setIsThunderActive(bool dec)
+    public void setIsThunderActive(bool isActive)
     {
-        isThunderActive = dec;
+        isThunderActive = isActive;
 
         if (isThunderActive)
         {
