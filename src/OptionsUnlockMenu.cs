@@ -161,7 +161,7 @@ public class OptionsUnlockMenu : MonoBehaviour {
                     // The coin deduction, unlock flag and remaining count are saved together
                     // before any UI work.
                     UserPrefs.Save();
-                    Variables.unlockedAnimal = 0;
+                    Variables.unlockedAnimal = (int)AnimalManager.animals.STAG;
                     SetVisibity("Stag");
                     ShowCongrats();
 
@@ -186,7 +186,7 @@ public class OptionsUnlockMenu : MonoBehaviour {
                     UserPrefs.isLionUnlocked = true;
                     UserPrefs.remainingAnimalsToUnlock--;
                     UserPrefs.Save();
-                    Variables.unlockedAnimal = 1;
+                    Variables.unlockedAnimal = (int)AnimalManager.animals.LION;
                     SetVisibity("Lion");
                     ShowCongrats();
 
@@ -208,7 +208,7 @@ public class OptionsUnlockMenu : MonoBehaviour {
                     UserPrefs.isRhinoUnlocked = true;
                     UserPrefs.remainingAnimalsToUnlock--;
                     UserPrefs.Save();
-                    Variables.unlockedAnimal = 2;
+                    Variables.unlockedAnimal = (int)AnimalManager.animals.RHINO;
                     SetVisibity("Rhino");
                     ShowCongrats();
 

@@ -1135,10 +1135,10 @@ public class PlayerController : MonoBehaviour
 				}
                 else if (hitColliders[i].CompareTag("DeadAnimal"))
                 {
-                    // Carrion and eatable objects must be closer than 2.7 units. The 7-unit and
+                    // Carrion and eatable objects must be closer than eatRadius. The 7-unit and
                     // 5-unit checks above only matter when they are smaller than the sphere
                     // radius.
-                    if (Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < 2.7f)
+                    if (Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < eatRadius)
                     {
                         isEat = true;
                         eatAnimation();
@@ -1146,7 +1146,7 @@ public class PlayerController : MonoBehaviour
                         eatAnimal();
                     }
                 } else if(hitColliders[i].CompareTag("Eatable")) {
-                    if (Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < 2.7f)
+                    if (Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < eatRadius)
                     {
                         isEat = true;
 						eatAnimation();

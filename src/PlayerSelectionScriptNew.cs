@@ -42,7 +42,7 @@ public class PlayerSelectionScriptNew : MonoBehaviour {
     public void NextOnCLick()
     {
         // The index stops at 3. Further clicks at 3 do nothing.
-        if (currentSelectedPLayercount + 1 < 4)
+        if (currentSelectedPLayercount + 1 < playSelectionArray.Length)
         {
             panel2.GetComponent<UnityEngine.UI.Image>().enabled = true;
             panel2.GetComponent<UnityEngine.UI.Button>().interactable = true;

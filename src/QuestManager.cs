@@ -12,7 +12,7 @@ public class QuestManager : MonoBehaviour
 	/// Index is ExperienceManager.currentQuest, so this must hold as many entries as the quest
 	/// cycle length checked in updateQuest.
 	/// </summary>
-	public List<string>[] questInfo = new List<string>[20];
+	public List<string>[] questInfo = new List<string>[Constants.totalQuests];
 	private List<string> selectedQuest;
 	public GameObject[] snatchQuestSpawnLocArr;
 	public GameObject[] cageQuestSpawnLocArr;
@@ -23,7 +23,7 @@ public class QuestManager : MonoBehaviour
 	public GameObject roboticWolfCage;
 	void Start ()
 	{
-		for (int i = 0; i < 20; i++) {
+		for (int i = 0; i < Constants.totalQuests; i++) {
 			questInfo [i] = new List<string> ();
 			loadQuest (i);
 		}
@@ -201,7 +201,7 @@ public class QuestManager : MonoBehaviour
 			UserPrefs.Save ();
 			// Wraps the cycle before loadQuest and setQuestCount index questInfo, which only has
 			// 20 entries.
-			if (ExperienceManager.currentQuest >= 20) {
+			if (ExperienceManager.currentQuest >= Constants.totalQuests) {
 				resetGameQuests ();
 			}
 
